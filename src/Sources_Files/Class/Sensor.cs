@@ -1,0 +1,87 @@
+namespace Evaluation_Tool.Sources_Files.Class
+{
+    class Sensor
+    {
+        // Sensor class contains all caracteristics of sensor
+        private string m_name;
+        private bool m_type;
+        private bool m_deriv;
+        private double m_inrange;
+        private double m_tempmin;
+        private double m_tempmax;
+        private ASIC m_asic;
+        private int m_sf;
+        private double[] m_firfilter;
+        private string _series;
+        /// <summary>
+        /// Argument order differs from field order, with series first, then name. type becomes
+        /// IsAccelero and deriv becomes IsDeriv; the catalogue sets both true for AXO sensors and
+        /// both false for GYPRO sensors.
+        /// </summary>
+        public Sensor(string series, string name, bool type, bool deriv, double inrange, double tempmin, double tempmax, ASIC asic, int sf, double[] filter)
+        {
+            _series = series;
+            m_name = name;
+            m_type = type;
+            m_deriv = deriv;
+            m_inrange = inrange;
+            m_tempmin = tempmin;
+            m_tempmax = tempmax;
+            m_asic = asic;
+            m_sf = sf;
+            // The array is stored by reference, so it stays the same array as the Constants field
+            // passed in.
+            m_firfilter = filter;
+        }
+        public string Name
+        {
+            get { return m_name; }
+            set { m_name = value; }
+        }
+        /// <summary>
+        /// Backed by m_type, set from the type argument.
+        /// </summary>
+        public bool IsAccelero
+        {
+            get { return m_type; }
+            set { m_type = value; }
+        }
+        public bool IsDeriv
+        {
+            get { return m_deriv; }
+            set { m_deriv = value; }
+        }
+        public double InertialRange
+        {
+            get { return m_inrange; }
+            set { m_inrange = value; }
+        }
+        public double TempMin
+        {
+            get { return m_tempmin; }
+            set { m_tempmin = value; }
+        }
+        public double TempMax
+        {
+            get { return m_tempmax; }
+            set { m_tempmax = value; }
+        }
+        public ASIC ASIC
+        {
+            get { return m_asic; }
+            set { m_asic = value; }
+        }
+        public int SF
+        {
+            get { return m_sf; }
+            set { m_sf = value; }
+        }
+        public double[] Filter
+        {
+            get { return m_firfilter; }
+            set { m_firfilter = value; }
+        }
+
+        public string Series { get => _series; set => _series = value; }
+    }
+}
