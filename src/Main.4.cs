@@ -7,9 +7,7 @@ using System.Threading;
 using System.Collections.Generic;
 using Evaluation_Tool.Sources_Files;
 using Evaluation_Tool.Sources_Files.Class;
-using Evaluation_Tool.Sources_Files.MTPClasses;
 using Evaluation_Tool.Sources_Files.MainForm;
-using static Evaluation_Tool.Sources_Files.Enum.AllEnumClass;
 
 namespace Evaluation_Tool
 {
@@ -28,6 +26,11 @@ namespace Evaluation_Tool
         private double[] Array_Rate = new double[3];
         private double[] DataRX_Gypro = new double[5];
         private double[] Outputs = new double[3000];
+        /// <summary>
+        /// Circular history of the last N_FIR outputs. It must be allocated with at least N_FIR
+        /// elements before DatasFiltering runs. Until N_FIR samples have arrived, slots not yet
+        /// written still enter the sum with whatever they hold.
+        /// </summary>
         private double[] x_buffer = new double[25];
         private string path = "";
 

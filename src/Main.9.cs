@@ -679,6 +679,108 @@ namespace Evaluation_Tool
 
             this.Cursor = Cursors.Default;
         }
+
+        /// <summary>
+        /// Toggles the display base of the eleven boxes. Empty boxes become "0" first, so every
+        /// conversion has input. The flag and caption change only after all boxes convert.
+        /// </summary>
+        private void Button_DECHEX_TempComp_SINA_Click(object sender, EventArgs e)
+        {
+            TextBox[] boxes = { TextBox_V0, TextBox_S0, TextBox_VTEMP0, TextBox_ANULL, TextBox_ASCALE, TextBox_BNULL, TextBox_BSCALE, TextBox_CNULL, TextBox_CSCALE, TextBox_DNULL, TextBox_DSCALE };
+            // if TB is empty
+            foreach (TextBox box in boxes)
+            {
+                if (string.IsNullOrEmpty(box.Text)) { box.Text = "0"; }
+            }
+            try
+            {
+                if (DecHex_Comp_SINA == false) // Dec to hex
+                {
+                    string[] hex = Array.ConvertAll(boxes, box => ToHex(Convert.ToInt64(box.Text)));
+                    for (int i = 0; i < boxes.Length; i++) { boxes[i].Text = hex[i]; }
+
+                    Button_DECHEX_TempComp_SINA.Text = "DEC";
+                    DecHex_Comp_SINA = true;
+                }
+                else // Hex to dec
+                {
+                    string[] dec = Array.ConvertAll(boxes, box => FromHex(box.Text).ToString());
+                    for (int i = 0; i < boxes.Length; i++) { boxes[i].Text = dec[i]; }
+
+                    Button_DECHEX_TempComp_SINA.Text = "HEX";
+                    DecHex_Comp_SINA = false;
+                }
+            }
+            catch (Exception ee)
+            {
+                FlatErrorAlert("error", ee.Message);
+            }
+        }
+
+        /// <summary>
+        /// Reads the eleven compensation boxes, checks each against the field width that the MTP
+        /// write checks, and sends them with command 3 in the order command 4 replies in. Empty
+        /// boxes are rewritten as "0", and a zero goes out as -1.
+        /// </summary>
+        private void Button_WriteTempComp_SINA_Click(object sender, EventArgs e)
+        {
+            this.Cursor = Cursors.WaitCursor;
+
+            TextBox[] boxes = { TextBox_V0, TextBox_S0, TextBox_VTEMP0, TextBox_ANULL, TextBox_ASCALE, TextBox_BNULL, TextBox_BSCALE, TextBox_CNULL, TextBox_CSCALE, TextBox_DNULL, TextBox_DSCALE };
+            string[] names = { "V0", "S0", "VTEMP0", "ANULL", "ASCALE", "BNULL", "BSCALE", "CNULL", "CSCALE", "DNULL", "DSCALE" };
+            long[] limits = { 16777215, 2147483647, 1048575, 1073741823, 1073741823, 1048575, 2097151, 1048575, 1048575, 524287, 524287 };
+            long[] values = new long[boxes.Length];
+
+            // if textbox is empty
+            foreach (TextBox box in boxes)
+            {
+                if (string.IsNullOrEmpty(box.Text)) { box.Text = "0"; }
+            }
+
+            try
+            {
+                for (int i = 0; i < boxes.Length; i++)
+                {
+                    values[i] = DecHex_Comp_SINA ? FromHex(boxes[i].Text) : Convert.ToInt64(boxes[i].Text);
+                }
+            }
+            catch (Exception ee)
+            {
+                FlatErrorAlert("error", ee.Message);
+                this.Cursor = Cursors.Default;
+                return;
+            }
+
+            // The checks stop at the first value out of range, and nothing is sent then.
+            for (int i = 0; i < values.Length; i++)
+            {
+                if ((values[i] > limits[i]) | (values[i] < 0))
+                {
+                    FlatErrorAlert("error", names[i] + " value : 0 (0) to " + limits[i] + " (" + ToHex(limits[i]) + ")");
+                    this.Cursor = Cursors.Default;
+                    return;
+                }
+            }
+
+            try
+            {
+                SerialPort_Arduino.WriteLine("3");
+                System.Threading.Thread.Sleep(50);
+                foreach (long value in values)
+                {
+                    // if value write is 0, then write -1 instead of 0
+                    SerialPort_Arduino.WriteLine((value == 0 ? -1 : value).ToString());
+                    System.Threading.Thread.Sleep(50);
+                }
+                FlatErrorAlert("succes", "Coefficients written !");
+            }
+            catch (Exception ee)
+            {
+                FlatErrorAlert("error", ee.Message);
+            }
+
+            this.Cursor = Cursors.Default;
+        }
         #endregion
         #endregion
     }

@@ -9,7 +9,6 @@ using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using LantelixTheme;
 
 namespace Evaluation_Tool
 {
@@ -398,8 +397,6 @@ namespace Evaluation_Tool
         private bool DecHex_Comp_SARA;
         private bool DecHex_Comp_SINA;
         private bool DecHex_Cal_SINA;        
-        private bool RotationSense = false;
-        private bool AutoCalibration;
         #region VARIABLE
         #region BOOL
         private bool Power;
@@ -423,12 +420,6 @@ namespace Evaluation_Tool
         int newest; // points to the newest element
         int x_index;  // holds the index of x buffer for the newest data
         const int N_FIR = 25; // # of FIR taps
-        /// <summary>
-        /// Circular history of the last N_FIR outputs. It must be allocated with at least N_FIR
-        /// elements before DatasFiltering runs. Until N_FIR samples have arrived, slots not yet
-        /// written still enter the sum with whatever they hold.
-        /// </summary>
-        private double[] x_buffer;
         #endregion FILTER
         #endregion VARIABLE
 

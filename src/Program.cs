@@ -15,7 +15,13 @@ namespace Evaluation_Tool
             // given form closes.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Main());
+            // The splash screen shows while the main form is built, and closes once it is shown.
+            SplashScreen splash = new SplashScreen();
+            splash.Show();
+            splash.Update();
+            Main main = new Main();
+            main.Shown += (sender, e) => splash.Close();
+            Application.Run(main);
         }
     }
 }
