@@ -113,10 +113,10 @@ namespace Evaluation_Tool
                         SystemRegister[i] = "-1";
                     }
 
-                    if (RunningDevice.Sensor.ASIC.isNewGen)
+                    if (!RunningDevice.Sensor.ASIC.isNewGen)
                     {
                         // SystemRegisterOriginalSARA gets its own copy of the file values only on
-                        // the new generation.
+                        // the old generation, whose write-all sends it in its first pass.
                         SystemRegisterOriginalSARA[i] = fields[1];
                         SystemRegisterOriginalSARA[i] = SystemRegisterOriginalSARA[i].Replace("\r", "");
                         if (SystemRegisterOriginalSARA[i] == "0")

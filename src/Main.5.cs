@@ -542,10 +542,10 @@ namespace Evaluation_Tool
 
             try
             {
-                // Gain and offset follow DecHex_Cal_MTP_SINA, while the other coefficients follow
+                // Gain and offset follow DecHex_Cal_SINA, while the other coefficients follow
                 // DecHex_Comp_SINA. Each group is read in the base of its own source tab. Decimal
                 // entries are copied as text without being parsed.
-                if (!DecHex_Cal_MTP_SINA)
+                if (!DecHex_Cal_SINA)
                 {
                     TextBox_MTP_Gain_SINA.Text = TextBox_Gain_SINA.Text;
                     TextBox_MTP_Offset_SINA.Text = TextBox_Offset_SINA.Text;

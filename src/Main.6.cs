@@ -536,7 +536,11 @@ namespace Evaluation_Tool
         #endregion
 
         #region Debug
-        private void Init_Debug()
+        /// <summary>
+        /// Answers true when the user refused the run, as Init_Acquisition_Gypro does, so the
+        /// caller starts nothing.
+        /// </summary>
+        private bool Init_Debug()
         {
             // These two controls are locked before the prompt. Cancelling restores them, and
             // SendMail re-enables them at the end of a run.
@@ -550,7 +554,7 @@ namespace Evaluation_Tool
             {
                 Button_Power.Enabled = true;
                 tb_OthersSupport.Enabled = true;
-                return;
+                return true;
             }
 
             this.Cursor = Cursors.WaitCursor;
@@ -598,16 +602,17 @@ namespace Evaluation_Tool
             {
                 text2 = "Temperature [°C]";
             }
-            // The header has three tab-separated columns: output quantity, temperature and
-            // self-test. Units follow OutputComp and TempCal: physical units when set, raw LSB
-            // otherwise.
-            sw.WriteLine(text + "\t" + text2 + "\tSelf-Test");
+            // The header has three ';'-separated columns, as the rows have: output quantity,
+            // temperature and self-test. Units follow OutputComp and TempCal: physical units when
+            // set, raw LSB otherwise.
+            sw.WriteLine(text + ";" + text2 + ";Self-Test");
 
             // The three mode flags are exclusive. Here debug is on, and free acquisition and
             // startup time are off.
             AcqTime = 30000;
             IsDebug = true;
             IsFreeAcq = IsSupTime = false;
+            return false;
         }
 
         private void Button_CheckTest_Click(object sender, EventArgs e)
@@ -617,11 +622,10 @@ namespace Evaluation_Tool
 
         public void SendMail()
         {
-            // The array holds one entry per OTP register. When isNewGen is false the entries stay
-            // null. File.WriteAllLines writes each null as an empty line, so the register file
-            // still has OTPSize lines.
+            // The array holds one entry per OTP register, read on both generations as "Read all
+            // SR" does. File.WriteAllLines writes an entry left null by a failed read as an empty
+            // line, so the register file still has OTPSize lines.
             String[] otp_registers = new String[RunningDevice.Sensor.ASIC.OTPSize];
-            if (RunningDevice.Sensor.ASIC.isNewGen)
             {
                 #region OTP Memory
                 try 

@@ -28,6 +28,9 @@ namespace Evaluation_Tool
                         lbl_Power.Text = "\r\nNo device";
                         return;
                     }
+                    // No device until an entry is a known board; the last known board listed wins.
+                    ConnectedPortCom = "";
+                    lbl_Power.Text = "\r\nNo device";
                     foreach (string names in serialportname)
                     {
                         lbl_Power.ForeColor = Constants.COLOR_GREY;
@@ -67,11 +70,6 @@ namespace Evaluation_Tool
                             int position = names.IndexOf('-') + 2;
                             DeviceName = names.Remove(0, position);
                             lbl_Power.Text = DeviceName + "\r\nReady to connect !";
-                        }
-                        else
-                        {
-                            ConnectedPortCom = "";
-                            lbl_Power.Text = "\r\nNo device";
                         }
                     }
                 }
@@ -151,7 +149,7 @@ namespace Evaluation_Tool
         private void Label_Arduino_Gypro_Click(object sender, EventArgs e)
         {
             // The UID is copied only while powered and when a UID is known.
-            if (!string.IsNullOrEmpty(RunningDevice.Uid) && Power)
+            if (Power && !string.IsNullOrEmpty(RunningDevice.Uid))
             {
                 string msg = RunningDevice.Uid;
                 Clipboard.SetText(msg);
@@ -355,7 +353,7 @@ namespace Evaluation_Tool
             {
                 if (!BackgroundWorker_GyproAcquisition.IsBusy)
                 {
-                    Init_Debug();
+                    if (Init_Debug()) return;
                     InitAllCharts();
                     SerialPort_Arduino.WriteLine("1");
                     BackgroundWorker_GyproAcquisition.RunWorkerAsync();

@@ -23,7 +23,9 @@ namespace Evaluation_Tool
             {
                 int nSamp = 0;
                 double OffSet_noand = 0;
-                int DataNum = 0;
+                // Frames per second for the angle integration: the nominal rate until the
+                // auto-calibration second, when it runs, measures it.
+                int DataNum = Constants.DATARATE_DEFAULT_SUT;
                 double Sum = 0;
                 Stopwatch ChronoAcquisition = new Stopwatch();
                 ChronoAcquisition.Start();
@@ -291,6 +293,9 @@ namespace Evaluation_Tool
                 // DEBUG
                 else if (IsDebug)
                 {
+                    pgb_OthersSupport.Value = 50;
+                    sw.Flush();
+                    sw.Close();
                     SendMail();
                 }
                 // MASSPROD//OTHERS TABS
@@ -310,13 +315,6 @@ namespace Evaluation_Tool
                     if (WindowState == FormWindowState.Minimized)
                     {
                         SystemSounds.Asterisk.Play();
-                    }
-
-                    if (IsDebug)
-                    {
-                        pgb_OthersSupport.Value = 50;
-                        sw.Flush();
-                        sw.Close();
                     }
 
                     // The record file is closed and its folder opened only in normal acquisition

@@ -729,6 +729,7 @@ namespace FlatUI
         private int minimum;
         private int maximum = 10;
         private bool dragging;
+        private bool moved;
 
         public FlatTrackBar()
         {
@@ -829,18 +830,31 @@ namespace FlatUI
             {
                 Focus();
                 dragging = true;
-                SetValueFromX(e.X);
+                moved = false;
             }
             base.OnMouseDown(e);
         }
 
+        /// <summary>
+        /// Dragging sets the value; a press without a drag leaves it to the program's Click
+        /// handler, which is how the 0/1 switches toggle. A drag raises no Click.
+        /// </summary>
         protected override void OnMouseMove(MouseEventArgs e)
         {
             if (dragging)
             {
+                moved = true;
                 SetValueFromX(e.X);
             }
             base.OnMouseMove(e);
+        }
+
+        protected override void OnClick(EventArgs e)
+        {
+            if (!moved)
+            {
+                base.OnClick(e);
+            }
         }
 
         protected override void OnMouseUp(MouseEventArgs e)

@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Builds the program, its tests, the board's stand-in and the DTR/RTS shim, then runs the tests
+# with the shim loaded (the tests open the stand-in's pseudo-terminal). Run it under Xvfb:
+#   xvfb-run -a bash tests/run-tests.sh
+set -eo pipefail
+cd "$(dirname "$0")/.."
+
+dotnet build tests/Evaluation_Tool.Tests.csproj -nologo -v q
+dotnet build stubs/evb-board/evb-board.csproj -c Release -nologo -v q
+mkdir -p stubs/evb-board/bin
+gcc -shared -fPIC -O2 -Wall -o stubs/evb-board/bin/modemlines.so stubs/evb-board/modemlines.c -ldl
+
+out=tests/bin/Debug/net48
+export MONO_IOMAP=all
+LD_PRELOAD="$PWD/stubs/evb-board/bin/modemlines.so" \
+    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
+    "$out/Evaluation_Tool.Tests.dll" -noshadow "$@"
