@@ -119,13 +119,13 @@ namespace System.Management
 
         private static string ReadLink(string path)
         {
-            Text.StringBuilder buffer = new Text.StringBuilder(4096);
-            int length = readlink(path, buffer, buffer.Capacity);
-            return length < 0 ? null : buffer.ToString(0, length);
+            byte[] buffer = new byte[4096];
+            int length = readlink(path, buffer, buffer.Length);
+            return length < 0 ? null : Text.Encoding.UTF8.GetString(buffer, 0, length);
         }
 
         [Runtime.InteropServices.DllImport("libc", SetLastError = true)]
-        private static extern int readlink(string path, Text.StringBuilder buffer, int size);
+        private static extern int readlink(string path, byte[] buffer, int size);
 
         private static string SystemName()
         {

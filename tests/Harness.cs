@@ -185,3 +185,70 @@ namespace Evaluation_Tool.Tests
         }
     }
 }
+
+namespace Evaluation_Tool.Tests
+{
+    /// <summary>
+    /// The program as a user starts it: the board's stand-in for one product, a new main window
+    /// that finds the board by itself, and Power pressed with the product picked in the dialog.
+    /// Disposing disconnects, hides the window (its port-check timer lives on with the test
+    /// process) and stops the stand-in.
+    /// </summary>
+    sealed class Session : System.IDisposable
+    {
+        public readonly Board Board;
+        public readonly Main Main;
+
+        public Session(string product, string evb = "30", bool connect = true)
+        {
+            Board = new Board(product, evb);
+            Main = Ui.Run(() => { Main m = new Main(); m.Show(); return m; });
+            if (connect)
+            {
+                Ui.Until(() => Label("lbl_Power").Contains("Ready to connect !"), 20, "the board to be detected");
+                Connect(product);
+            }
+        }
+
+        public T Get<T>(string name)
+        {
+            return Priv.Get<T>(Main, name);
+        }
+
+        public string Label(string name)
+        {
+            return Priv.Get<System.Windows.Forms.Control>(Main, name).Text;
+        }
+
+        /// <summary>Presses Power and picks the product in the dialog it opens.</summary>
+        public void Connect(string pick)
+        {
+            System.IAsyncResult posted = Ui.Post(() => Priv.Get<System.Windows.Forms.Button>(Main, "Button_Power").PerformClick());
+            Ui.Until(() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f is Evaluation_Tool.Sources_Files.MainForm.frmSelectProduct && f.Visible), 20, "the product dialog");
+            Ui.Run(() =>
+            {
+                var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().OfType<Evaluation_Tool.Sources_Files.MainForm.frmSelectProduct>().Last(f => f.Visible);
+                Priv.Get<System.Windows.Forms.ComboBox>(dialog, "cmbProducts").SelectedItem = pick;
+                Priv.Get<System.Windows.Forms.Button>(dialog, "cmdValider").PerformClick();
+            });
+            Ui.Wait(posted);
+            Assert.True(Priv.Get<bool>(Main, "Power"), "connected");
+        }
+
+        /// <summary>Clicks a button of the form as a user does, through its Click event.</summary>
+        public void Click(string button)
+        {
+            Ui.Run(() => Priv.Get<System.Windows.Forms.Button>(Main, button).PerformClick());
+        }
+
+        public void Dispose()
+        {
+            Ui.Run(() =>
+            {
+                if (Priv.Get<bool>(Main, "Power")) Priv.Get<System.Windows.Forms.Button>(Main, "Button_Power").PerformClick();
+                Main.Hide();
+            });
+            Board.Dispose();
+        }
+    }
+}

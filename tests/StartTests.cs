@@ -39,7 +39,7 @@ namespace Evaluation_Tool.Tests
             }
             finally
             {
-                Ui.Run(() => main.Close());
+                Ui.Run(() => main.Hide());
             }
         }
     }

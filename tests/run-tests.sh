@@ -10,6 +10,9 @@ dotnet build stubs/evb-board/evb-board.csproj -c Release -nologo -v q
 mkdir -p stubs/evb-board/bin
 gcc -shared -fPIC -O2 -Wall -o stubs/evb-board/bin/modemlines.so stubs/evb-board/modemlines.c -ldl
 
+# A stand-in a crashed test left running is stopped with the run.
+trap 'pkill -TERM -f "stubs/evb-board/start.sh" || true' EXIT
+
 out=tests/bin/Debug/net48
 export MONO_IOMAP=all
 LD_PRELOAD="$PWD/stubs/evb-board/bin/modemlines.so" \

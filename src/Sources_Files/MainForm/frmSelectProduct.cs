@@ -69,6 +69,9 @@ namespace Evaluation_Tool.Sources_Files.MainForm
                     cmbProducts.Focus();
                     return;
                 }
+                // Ending the modal loop by its result, not by Hide alone, lets the forms it
+                // disabled be enabled again (Mono leaves them disabled after a bare Hide).
+                this.DialogResult = DialogResult.OK;
                 this.Hide();
         }
 
