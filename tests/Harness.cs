@@ -20,12 +20,17 @@ namespace Evaluation_Tool.Tests
     {
         private static readonly Control marshal;
 
+        /// <summary>Exceptions that reached the UI thread's message loop unhandled.</summary>
+        public static readonly System.Collections.Generic.List<Exception> Errors = new System.Collections.Generic.List<Exception>();
+
         static Ui()
         {
             ManualResetEvent ready = new ManualResetEvent(false);
             Control created = null;
             Thread thread = new Thread(() =>
             {
+                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+                Application.ThreadException += (sender, e) => { lock (Errors) Errors.Add(e.Exception); };
                 created = new Control();
                 IntPtr handle = created.Handle;
                 ready.Set();
@@ -150,7 +155,7 @@ namespace Evaluation_Tool.Tests
     /// The board's stand-in on its pseudo-terminal, started with the start script the README
     /// names, for one product.
     /// </summary>
-    sealed class Board : IDisposable
+    public sealed class Board : IDisposable
     {
         public static readonly string Root = FindRoot();
         private readonly Process process;
@@ -194,7 +199,7 @@ namespace Evaluation_Tool.Tests
     /// Disposing disconnects, hides the window (its port-check timer lives on with the test
     /// process) and stops the stand-in.
     /// </summary>
-    sealed class Session : System.IDisposable
+    public sealed class Session : System.IDisposable
     {
         public readonly Board Board;
         public readonly Main Main;
@@ -213,6 +218,29 @@ namespace Evaluation_Tool.Tests
         public T Get<T>(string name)
         {
             return Priv.Get<T>(Main, name);
+        }
+
+        /// <summary>The Y values a chart series holds.</summary>
+        public double[] Values(string chart, string series)
+        {
+            double[] xs, ys;
+            Get<System.Windows.Forms.DataVisualization.Charting.Chart>(chart).Series[series].Points.Snapshot(out xs, out ys);
+            return ys;
+        }
+
+        /// <summary>The placeholder images are blank, each of its own size.</summary>
+        public bool Shows(string pictureBox, System.Drawing.Image image)
+        {
+            return Get<System.Windows.Forms.PictureBox>(pictureBox).Image.Size == image.Size;
+        }
+
+        /// <summary>Clicks the button and waits until the acquisition it starts has ended.</summary>
+        public void Acquire(string button, int seconds = 60)
+        {
+            Click(button);
+            Ui.Until(() => Get<System.ComponentModel.BackgroundWorker>("BackgroundWorker_GyproAcquisition").IsBusy, 10, "the acquisition to start");
+            Ui.Until(() => !Get<System.ComponentModel.BackgroundWorker>("BackgroundWorker_GyproAcquisition").IsBusy, seconds, "the acquisition to end");
+            Ui.Run(() => { });
         }
 
         public string Label(string name)
@@ -251,4 +279,27 @@ namespace Evaluation_Tool.Tests
             Board.Dispose();
         }
     }
+}
+
+namespace Evaluation_Tool.Tests
+{
+    /// <summary>One connected session for a whole test class, one class per product.</summary>
+    public abstract class Connected : System.IDisposable
+    {
+        public readonly Session S;
+
+        protected Connected(string product, string evb = "30")
+        {
+            S = new Session(product, evb);
+        }
+
+        public void Dispose()
+        {
+            S.Dispose();
+        }
+    }
+
+    public sealed class Sina : Connected { public Sina() : base("GYPRO3300") { } }
+
+    public sealed class Sara : Connected { public Sara() : base("GYPRO2300") { } }
 }
