@@ -13,8 +13,10 @@ gcc -shared -fPIC -O2 -Wall -o stubs/evb-board/bin/modemlines.so stubs/evb-board
 # A stand-in a crashed test left running is stopped with the run.
 trap 'pkill -TERM -f "stubs/evb-board/start.sh" || true' EXIT
 
+# The runner sits beside the tests, so the program's Application.StartupPath (where it writes
+# its Support folder) is the tests' output folder.
 out=tests/bin/Debug/net48
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.* "$out/"
 export MONO_IOMAP=all
 LD_PRELOAD="$PWD/stubs/evb-board/bin/modemlines.so" \
-    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe \
-    "$out/Evaluation_Tool.Tests.dll" -noshadow "$@"
+    mono "$out/xunit.console.exe" "$out/Evaluation_Tool.Tests.dll" -noshadow "$@"
