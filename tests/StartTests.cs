@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Xunit;
 
@@ -41,6 +42,28 @@ namespace Evaluation_Tool.Tests
             {
                 Ui.Run(() => main.Hide());
             }
+        }
+
+        [Fact]
+        public void DetectionOffersAListedBoardAndTheSummaryNeedsAConnection()
+        {
+            Main main = Ui.Run(() => new Main());
+            Ui.Run(() =>
+            {
+                Label power = Priv.Get<Label>(main, "lbl_Power");
+                // A board listed before another port is still offered.
+                Priv.Call(main, "Display_PortDetected", new List<string> { "/dev/ttyACM0 - usb-Arduino LLC Arduino M0 42-if00", "/dev/ttyS0 - /dev/ttyS0" });
+                Assert.Equal("usb-Arduino LLC Arduino M0 42-if00\r\nReady to connect !", power.Text);
+                Assert.Equal("/dev/ttyACM0", Priv.Get<string>(main, "ConnectedPortCom"));
+                Assert.Equal(115200, Priv.Get<int>(main, "Baudrate"));
+                Priv.Call(main, "Display_PortDetected", new List<string> { "/dev/ttyS0 - /dev/ttyS0" });
+                Assert.Equal("\r\nNo device", power.Text);
+                Assert.Equal("", Priv.Get<string>(main, "ConnectedPortCom"));
+
+                // Clicking the summary before any connection copies nothing.
+                power.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(power, new object[] { System.EventArgs.Empty });
+                Assert.Equal("\r\nNo device", power.Text);
+            });
         }
     }
 }
