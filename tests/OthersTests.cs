@@ -39,11 +39,18 @@ namespace Evaluation_Tool.Tests
         [Fact]
         public void SupportPackageWritesItsThreeFilesAndCancelStartsNothing()
         {
-            // Cancel in the confirmation: nothing starts.
+            // After a 1 s reading, Cancel in the confirmation starts nothing.
+            Ui.Run(() =>
+            {
+                s.Click("main_button1");
+                s.Get<FlatUI.FlatNumeric>("nud_ReadingAcqTime").Value = 1;
+            });
+            s.Acquire("btn_ReadingOutput");
+            Ui.Run(() => s.Click("main_button4"));
             IAsyncResult posted = Ui.Post(() => s.Click("Button_CheckTest"));
             Assert.StartsWith("This process will create 3 text files", Ui.Answer("MessageBoxForm", "Cancel"));
             Ui.Wait(posted);
-            System.Threading.Thread.Sleep(500);
+            System.Threading.Thread.Sleep(300);
             Ui.Run(() =>
             {
                 Assert.False(Busy());

@@ -18,5 +18,5 @@ trap 'pkill -TERM -f "stubs/evb-board/start.sh" || true' EXIT
 out=tests/bin/Debug/net48
 cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.* "$out/"
 export MONO_IOMAP=all
-LD_PRELOAD="$PWD/stubs/evb-board/bin/modemlines.so" \
+LD_PRELOAD="$PWD/stubs/evb-board/bin/modemlines.so" timeout 1800 \
     mono "$out/xunit.console.exe" "$out/Evaluation_Tool.Tests.dll" -noshadow "$@"
