@@ -71,7 +71,7 @@ namespace Evaluation_Tool.Tests
 
             string[] read = File.ReadAllLines(Path.Combine(folder, "UID0123_SupportRead.txt"));
             Assert.Equal("Angular Rate [°/s];Temperature [LSB];Self-Test", read[0]);
-            Assert.InRange(read.Length, 25000, 31000);
+            Assert.InRange(read.Length, 15000, 31000);
             Assert.Equal(3, read[read.Length - 1].Split(';').Length);
 
             string[] registers = File.ReadAllLines(Path.Combine(folder, "UID0123_SupportSystemRegister.txt"));

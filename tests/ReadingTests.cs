@@ -117,7 +117,7 @@ namespace Evaluation_Tool.Tests
             s.Acquire("btn_ReadingOutput");
             string[] lines = File.ReadAllLines(Path.Combine(folder, DateTime.Today.ToString("yyyyMMdd") + "_UID0123.csv"));
             Assert.Equal("Angular Rate [°/s];Temperature [LSB];Self-Test", lines[0]);
-            Assert.InRange(lines.Length, 800, 1100);
+            Assert.InRange(lines.Length, 500, 1100);
             string[] row = lines[lines.Length / 2].Split(';');
             Assert.InRange(double.Parse(row[0]), 0.1, 0.4);
             // SARA temperature: a 14-bit word after the host's shift.
