@@ -30,7 +30,7 @@ namespace Evaluation_Tool.Tests
                     Assert.True(s.Get<Panel>("panel_main_2_SR").Enabled);
 
                     // Clicking the summary copies the UID.
-                    s.Get<Label>("lbl_Power").GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(s.Get<Label>("lbl_Power"), new object[] { System.EventArgs.Empty });
+                    Priv.RaiseClick(s.Get<Label>("lbl_Power"));
                     Assert.EndsWith("UID copied to the clipboard !", s.Label("lbl_Power"));
                     Assert.Equal("UID0123", Clipboard.GetText());
 

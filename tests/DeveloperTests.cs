@@ -105,9 +105,7 @@ namespace Evaluation_Tool.Tests
             Ui.Run(() => s.Get<RadioButton>("RadioButton_SR").Checked = true);
 
             Ui.Run(() => s.Get<TextBox>("TextBox_MemoryAddress").Text = "83");
-            IAsyncResult posted = Ui.Post(() => s.Click("Button_MemoryRead"));
-            Assert.Equal("Error : address value should be comprised between 0 and 82 for SINA and 0 and 60 for SARA", Ui.Answer("MessageBoxForm", "OK"));
-            Ui.Wait(posted);
+            Assert.Equal("Error : address value should be comprised between 0 and 82 for SINA and 0 and 60 for SARA", s.ClickAnswering("Button_MemoryRead", "OK"));
         }
 
         [Fact]

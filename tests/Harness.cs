@@ -148,6 +148,12 @@ namespace Evaluation_Tool.Tests
             }
         }
 
+        /// <summary>Raises a control's Click as a mouse click on it does.</summary>
+        public static void RaiseClick(Control control)
+        {
+            Call(control, "OnClick", EventArgs.Empty);
+        }
+
         public static void Click(object target, string handler)
         {
             Call(target, handler, target, EventArgs.Empty);
@@ -264,6 +270,19 @@ namespace Evaluation_Tool.Tests
             });
             Ui.Wait(posted);
             Assert.True(Priv.Get<bool>(Main, "Power"), "connected");
+        }
+
+        /// <summary>
+        /// Clicks a button that opens message boxes, answers them in turn and returns the text
+        /// of the last one.
+        /// </summary>
+        public string ClickAnswering(string button, params string[] answers)
+        {
+            System.IAsyncResult posted = Ui.Post(() => Click(button));
+            string text = null;
+            foreach (string answer in answers) text = Ui.Answer("MessageBoxForm", answer);
+            Ui.Wait(posted);
+            return text;
         }
 
         /// <summary>Clicks a button of the form as a user does, through its Click event.</summary>

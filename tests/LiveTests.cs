@@ -18,7 +18,7 @@ namespace Evaluation_Tool.Tests
             {
                 s.Click("main_button7");
                 FlatUI.FlatTrackBar bar = s.Get<FlatUI.FlatTrackBar>(trackBar);
-                bar.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bar, new object[] { System.EventArgs.Empty });
+                Priv.RaiseClick(bar);
             });
         }
 

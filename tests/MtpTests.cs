@@ -7,7 +7,7 @@ namespace Evaluation_Tool.Tests
 {
     public class SinaMtpTests : IClassFixture<Sina>
     {
-        private static readonly string[] Comp = { "V0", "S0", "VTEMP0", "ANULL", "ASCALE", "BNULL", "BSCALE", "CNULL", "CSCALE", "DNULL", "DSCALE" };
+        internal static readonly string[] Comp = { "V0", "S0", "VTEMP0", "ANULL", "ASCALE", "BNULL", "BSCALE", "CNULL", "CSCALE", "DNULL", "DSCALE" };
         private readonly Session s;
 
         public SinaMtpTests(Sina board)
@@ -18,15 +18,6 @@ namespace Evaluation_Tool.Tests
         private string[] Mtp()
         {
             return Ui.Run(() => Comp.Select(c => s.Label("TextBox_MTP_" + c)).ToArray());
-        }
-
-        /// <summary>Presses a programming button and answers its warning.</summary>
-        private string Program(string button, string answer = "OK")
-        {
-            IAsyncResult posted = Ui.Post(() => s.Click(button));
-            string warning = Ui.Answer("MessageBoxForm", answer);
-            Ui.Wait(posted);
-            return warning;
         }
 
         [Fact]
@@ -54,8 +45,8 @@ namespace Evaluation_Tool.Tests
             string[] programmed = Mtp();
 
             // Cancel programs nothing.
-            Program("Button_Prog_Compensation_MTP_SINA", "Cancel");
-            Assert.StartsWith("Warning : You're going to program the MTP", Program("Button_Prog_Compensation_MTP_SINA"));
+            s.ClickAnswering("Button_Prog_Compensation_MTP_SINA", "Cancel");
+            Assert.StartsWith("Warning : You're going to program the MTP", s.ClickAnswering("Button_Prog_Compensation_MTP_SINA", "OK"));
             Ui.Run(() =>
             {
                 Assert.Equal("Temperature Compensation Coefficients Programmed !\r\nMTP Slots status updated !", s.Label("Label_CompCoefficientsProgrammed_SINA"));
@@ -68,7 +59,7 @@ namespace Evaluation_Tool.Tests
                 s.Click("main_button3");
             });
 
-            Program("Button_Prog_Calibration_MTP_SINA");
+            s.ClickAnswering("Button_Prog_Calibration_MTP_SINA", "OK");
             Ui.Run(() =>
             {
                 Assert.Equal("Temperature Sensor Calibration Coefficients Programmed !", s.Label("Label_CalibCoefficientsProgrammed_SINA"));
@@ -83,7 +74,7 @@ namespace Evaluation_Tool.Tests
             string[] left = { "3 Programmations available !", "2 Programmations available !", "1 Programmations available !", "No programmation available" };
             foreach (string status in left)
             {
-                Program("Button_Prog_Compensation_MTP_SINA");
+                s.ClickAnswering("Button_Prog_Compensation_MTP_SINA", "OK");
                 Ui.Run(() => s.Click("Button_MTPSLOTNB_SINA"));
                 Ui.Run(() => Assert.Equal(status, s.Label("Label_SlotsStatusA_SINA")));
             }
@@ -98,7 +89,7 @@ namespace Evaluation_Tool.Tests
 
     public class SinaMtpCheckTests : IClassFixture<Sina>
     {
-        private static readonly string[] Comp = { "V0", "S0", "VTEMP0", "ANULL", "ASCALE", "BNULL", "BSCALE", "CNULL", "CSCALE", "DNULL", "DSCALE" };
+        private static readonly string[] Comp = SinaMtpTests.Comp;
         private readonly Session s;
 
         public SinaMtpCheckTests(Sina board)
@@ -125,14 +116,8 @@ namespace Evaluation_Tool.Tests
                 s.Get<TextBox>("TextBox_MTP_BSCALE").Text = "2097152";
                 s.Get<TextBox>("TextBox_MTP_Gain_SINA").Text = "16384";
             });
-            IAsyncResult posted = Ui.Post(() => s.Click("Button_Prog_Compensation_MTP_SINA"));
-            Ui.Answer("MessageBoxForm", "OK");
-            Assert.Equal("Error : BSCALE value should be comprised between 0 (0) and 2097151 (1FFFFF) ", Ui.Answer("MessageBoxForm", "OK"));
-            Ui.Wait(posted);
-            posted = Ui.Post(() => s.Click("Button_Prog_Calibration_MTP_SINA"));
-            Ui.Answer("MessageBoxForm", "OK");
-            Assert.Equal("Error : Gain value should be comprised between 0 (0) and 16383 (3FFF) ", Ui.Answer("MessageBoxForm", "OK"));
-            Ui.Wait(posted);
+            Assert.Equal("Error : BSCALE value should be comprised between 0 (0) and 2097151 (1FFFFF) ", s.ClickAnswering("Button_Prog_Compensation_MTP_SINA", "OK", "OK"));
+            Assert.Equal("Error : Gain value should be comprised between 0 (0) and 16383 (3FFF) ", s.ClickAnswering("Button_Prog_Calibration_MTP_SINA", "OK", "OK"));
         }
     }
 
@@ -165,12 +150,8 @@ namespace Evaluation_Tool.Tests
                 Assert.Equal(values, boxes.Select(b => s.Label("TextBox_MTP_" + b)));
                 Assert.Equal("4000", s.Label("TextBox_MTP_Gain"));
             });
-            IAsyncResult posted = Ui.Post(() => s.Click("Button_Prog_Compensation_MTP"));
-            Ui.Answer("MessageBoxForm", "OK");
-            Ui.Wait(posted);
-            posted = Ui.Post(() => s.Click("Button_Prog_Calibration_MTP"));
-            Ui.Answer("MessageBoxForm", "OK");
-            Ui.Wait(posted);
+            s.ClickAnswering("Button_Prog_Compensation_MTP", "OK");
+            s.ClickAnswering("Button_Prog_Calibration_MTP", "OK");
             Ui.Run(() =>
             {
                 Assert.Equal("Temperature Compensation Coefficients Programmed !\r\nMTP Slots status updated !", s.Label("Label_CompCoefficientsProgrammed"));

@@ -47,9 +47,7 @@ namespace Evaluation_Tool.Tests
             });
             s.Acquire("btn_ReadingOutput");
             Ui.Run(() => s.Click("main_button4"));
-            IAsyncResult posted = Ui.Post(() => s.Click("Button_CheckTest"));
-            Assert.StartsWith("This process will create 3 text files", Ui.Answer("MessageBoxForm", "Cancel"));
-            Ui.Wait(posted);
+            Assert.StartsWith("This process will create 3 text files", s.ClickAnswering("Button_CheckTest", "Cancel"));
             System.Threading.Thread.Sleep(300);
             Ui.Run(() =>
             {
@@ -60,9 +58,7 @@ namespace Evaluation_Tool.Tests
             });
 
             string folder = Path.Combine(Application.StartupPath, "Support");
-            posted = Ui.Post(() => s.Click("Button_CheckTest"));
-            Ui.Answer("MessageBoxForm", "OK");
-            Ui.Wait(posted);
+            s.ClickAnswering("Button_CheckTest", "OK");
             Ui.Until(() => Busy(), 10, "the support acquisition");
             // The run lasts 30 s; opening the folder afterwards is refused here (no desktop shell),
             // which the program reports in a message box.

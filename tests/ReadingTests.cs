@@ -108,9 +108,7 @@ namespace Evaluation_Tool.Tests
                 Assert.Equal(DateTime.Today.ToString("yyyyMMdd") + "_UID0123", s.Label("tb_ReadingFileName"));
             });
             // No folder: refused before anything starts.
-            IAsyncResult posted = Ui.Post(() => s.Click("btn_ReadingOutput"));
-            Assert.Equal("Error : Problem with Record Directory or File Name", Ui.Answer("MessageBoxForm", "OK"));
-            Ui.Wait(posted);
+            Assert.Equal("Error : Problem with Record Directory or File Name", s.ClickAnswering("btn_ReadingOutput", "OK"));
             Ui.Run(() => Assert.False(s.Get<System.ComponentModel.BackgroundWorker>("BackgroundWorker_GyproAcquisition").IsBusy));
 
             Ui.Run(() => s.Get<TextBox>("tb_ReadingDirectory").Text = folder);

@@ -178,9 +178,7 @@ namespace Evaluation_Tool.Tests
             Ui.Run(() => s.Click("Button_DECHEX_TempComp"));
             Assert.Equal(new[] { "FFFF", "0", "3FFFFFFF", "C", "1", "3FFFFFFF", "FFFFF" }, Texts(Comp));
             Ui.Run(() => s.Get<TextBox>("TextBox_B1").Text = "40000000");
-            IAsyncResult posted = Ui.Post(() => s.Click("Button_WriteTempComp"));
-            Assert.Equal("Error : B1 value should be comprised between 0 (0) and 1073741823 (3FFFFFFF) ", Ui.Answer("MessageBoxForm", "OK"));
-            Ui.Wait(posted);
+            Assert.Equal("Error : B1 value should be comprised between 0 (0) and 1073741823 (3FFFFFFF) ", s.ClickAnswering("Button_WriteTempComp", "OK"));
             Ui.Run(() => { s.Click("Button_ReadTempComp"); s.Click("Button_DECHEX_TempComp"); });
             Assert.Equal(written, Texts(Comp));
         }
@@ -195,9 +193,7 @@ namespace Evaluation_Tool.Tests
                 s.Click("Button_WriteTempCal");
                 s.Get<TextBox>("TextBox_Gain").Text = "4096";
             });
-            IAsyncResult posted = Ui.Post(() => s.Click("Button_WriteTempCal"));
-            Assert.Equal("Error : Gain value should be comprised between 0 (0) and 4095 (FFF) ", Ui.Answer("MessageBoxForm", "OK"));
-            Ui.Wait(posted);
+            Assert.Equal("Error : Gain value should be comprised between 0 (0) and 4095 (FFF) ", s.ClickAnswering("Button_WriteTempCal", "OK"));
             Ui.Run(() => s.Click("Button_ReadTempCal"));
             Assert.Equal(new[] { "4095", "1" }, Texts(new[] { "TextBox_Gain", "TextBox_Offset" }));
         }

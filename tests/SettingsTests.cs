@@ -24,7 +24,7 @@ namespace Evaluation_Tool.Tests
         public void ChartSwitchStopsChartingTheReading()
         {
             FlatUI.FlatTrackBar chartSwitch = Ui.Run(() => s.Get<FlatUI.FlatTrackBar>("ftb_ChartEnable"));
-            Action click = () => chartSwitch.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(chartSwitch, new object[] { EventArgs.Empty });
+            Action click = () => Priv.RaiseClick(chartSwitch);
             Ui.Run(() =>
             {
                 s.Click("main_button7");

@@ -61,7 +61,7 @@ namespace Evaluation_Tool.Tests
                 Assert.Equal("", Priv.Get<string>(main, "ConnectedPortCom"));
 
                 // Clicking the summary before any connection copies nothing.
-                power.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(power, new object[] { System.EventArgs.Empty });
+                Priv.RaiseClick(power);
                 Assert.Equal("\r\nNo device", power.Text);
             });
         }
