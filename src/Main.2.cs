@@ -380,8 +380,8 @@ namespace Evaluation_Tool
 
                 data2_uint &= mask_opti;
                 // Continuing the example, data 0xBC becomes 0xBC0 and fills the cleared bits 4 to
-                // 11.
-                data_uint = data_uint << lsb;
+                // 11. Data bits that fall outside the field (0xFFFFFFFF - mask_opti) are dropped.
+                data_uint = (data_uint << lsb) & (0xFFFFFFFF - mask_opti);
                 data_uint = data_uint | data2_uint;
 
                 SerialPort_Arduino.WriteLine("21");

@@ -33,6 +33,11 @@ namespace Evaluation_Tool
         /// </summary>
         private double[] x_buffer = new double[25];
         private string path = "";
+        // The port-check timer, held by the form so that the GC does not reclaim it.
+        private System.Threading.Timer timerItem;
+        // Set while PowerAction retries a connection that overflowed, so that a retry that
+        // overflows again is reported and not retried.
+        private bool RetryingConnection;
 
         #endregion Variables
 
@@ -58,8 +63,8 @@ namespace Evaluation_Tool
             TimerCallback timerDelegate = new TimerCallback(CheckPort);
             // Create a timer that signals the delegate to invoke CheckPort after one second,
             // and every 2 seconds thereafter.
-            System.Threading.Timer timerItem = new System.Threading.Timer(timerDelegate, stateObjClass, 1000, 2000); // It will start after 1 sec and then check after 2 sec
-            // Save the timer, so it won't be reclaimed by the GC.
+            timerItem = new System.Threading.Timer(timerDelegate, stateObjClass, 1000, 2000); // It will start after 1 sec and then check after 2 sec
+            // The form's field keeps the timer from the GC; the state holds it too.
             stateObjClass.TimerReference = timerItem;
 
             // Start state: only the reading panel is shown, no ASIC-specific panel is visible, and
@@ -363,18 +368,23 @@ namespace Evaluation_Tool
                         main_button5.PerformClick();
                     }
                 }
-                catch (System.OverflowException)
+                catch (System.OverflowException) when (!RetryingConnection)
                 {
-                    //Do not display Exception message due to serial port error only.
+                    //Do not display Exception message due to serial port error only: the
+                    //connection is tried again, twice at most; an overflow in a retry is shown
+                    //by the catch below.
+                    RetryingConnection = true;
                     PowerAction();
                     Thread.Sleep(50);
                     Thread.Sleep(50);
-                    PowerAction();
+                    if (!Power) PowerAction();
+                    RetryingConnection = false;
                 }
                 catch (System.Exception)
                 {
-                    // Every failure other than OverflowException ends here: a read timeout, an
-                    // unknown product or board, or a port that cannot be opened. The cursor is
+                    // Every failure other than a first OverflowException ends here: a read
+                    // timeout, an unknown product or board, a port that cannot be opened, or an
+                    // overflow during a retry. The cursor is
                     // reset here because the shared reset at the end is also reached.
                     this.Cursor = Cursors.Default;
                     System.Windows.Forms.MessageBox.Show(

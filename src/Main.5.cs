@@ -25,14 +25,15 @@ namespace Evaluation_Tool
                 // port's read timeout expires.
                 SerialPort_Arduino.WriteLine("11");
                 Thread.Sleep(50);
-                // If the write, the read or the parse throws, the message is shown and
-                // MTPIteration stays 0. The code below then reports 8 free slots and enables
-                // GroupBox_MTP3.
+                // If the write, the read or the parse throws, the message is shown and the labels
+                // and GroupBox_MTP3 stay as they were.
                 MTPIteration = Convert.ToInt64(SerialPort_Arduino.ReadLine());
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Cursor = Cursors.Default;
+                return;
             }
 
             slot_nb = Convert.ToInt64(MTPIteration);
@@ -270,6 +271,8 @@ namespace Evaluation_Tool
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Cursor = Cursors.Default;
+                return;
             }
 
             Thread.Sleep(1000);
@@ -278,14 +281,15 @@ namespace Evaluation_Tool
             try
             {
                 // Command "14" is sent after the coefficients, and the label below treats it as
-                // the slot status refresh. It is sent even when the coefficient write threw, since
-                // that catch only shows the message and does not return.
+                // the slot status refresh. It is sent only once the coefficients were written.
                 SerialPort_Arduino.WriteLine("14");
                 Thread.Sleep(50);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Cursor = Cursors.Default;
+                return;
             }
 
             Thread.Sleep(1000);
@@ -371,6 +375,7 @@ namespace Evaluation_Tool
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Cursor = Cursors.Default;
+                return;
             }
 
             Thread.Sleep(200);
@@ -429,7 +434,9 @@ namespace Evaluation_Tool
 
             // The boxes were filled with "0" above so that an empty box converts instead of
             // throwing. All nine boxes are converted in one pass in the base the flag says they
-            // hold now.
+            // hold now; a box that does not convert puts every box back as it was.
+            TextBox[] boxes = { TextBox_MTP_SF2, TextBox_MTP_B2, TextBox_MTP_B1, TextBox_MTP_B0, TextBox_MTP_SF1, TextBox_MTP_SF0, TextBox_MTP_TMID, TextBox_MTP_Gain, TextBox_MTP_Offset };
+            string[] shown = Array.ConvertAll(boxes, box => box.Text);
             try
             {
                 if (!DecHex_Comp_MTP_SARA)
@@ -471,6 +478,7 @@ namespace Evaluation_Tool
 
             catch (Exception ex)
             {
+                for (int i = 0; i < boxes.Length; i++) { boxes[i].Text = shown[i]; }
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -613,12 +621,14 @@ namespace Evaluation_Tool
             {
                 SerialPort_Arduino.WriteLine("11");
                 Thread.Sleep(50);
-                // A failed read leaves MTPIteration at 0, which is reported below as 5 free slots.
+                // A failed read shows its message and leaves the labels as they were.
                 MTPIteration = Convert.ToInt64(SerialPort_Arduino.ReadLine());
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Cursor = Cursors.Default;
+                return;
             }
 
             slot_nb = Convert.ToInt64(MTPIteration);

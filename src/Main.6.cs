@@ -242,6 +242,8 @@ namespace Evaluation_Tool
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Cursor = Cursors.Default;
+                return;
             }
             #endregion
 
@@ -258,6 +260,8 @@ namespace Evaluation_Tool
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Cursor = Cursors.Default;
+                return;
             }
             Thread.Sleep(1000);
             Label_CompCoefficientsProgrammed_SINA.Text = "Temperature Compensation Coefficients Programmed !" + "\r\n" + "MTP Slots status updated !";
@@ -347,6 +351,7 @@ namespace Evaluation_Tool
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Cursor = Cursors.Default;
+                return;
             }
             #endregion
 
@@ -414,6 +419,10 @@ namespace Evaluation_Tool
             {
                 TextBox_MTP_Offset_SINA.Text = "0";
             }
+            // A field that does not convert puts every field back as it was, in the base the
+            // flag names.
+            TextBox[] boxes = { TextBox_MTP_V0, TextBox_MTP_S0, TextBox_MTP_VTEMP0, TextBox_MTP_ANULL, TextBox_MTP_ASCALE, TextBox_MTP_BNULL, TextBox_MTP_BSCALE, TextBox_MTP_CNULL, TextBox_MTP_CSCALE, TextBox_MTP_DNULL, TextBox_MTP_DSCALE, TextBox_MTP_Gain_SINA, TextBox_MTP_Offset_SINA };
+            string[] shown = Array.ConvertAll(boxes, box => box.Text);
             try
             {
                 // The flag records which format the fields are shown in. The button text names the
@@ -458,6 +467,7 @@ namespace Evaluation_Tool
             }
             catch (Exception ex)
             {
+                for (int i = 0; i < boxes.Length; i++) { boxes[i].Text = shown[i]; }
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -674,6 +684,7 @@ namespace Evaluation_Tool
                 supporthw_var = "No";
             }
             pgb_OthersSupport.Value = 83;
+            FileStream temp_var = null, temp_var2 = null;
             try
             {
                 // Both support files are created, or emptied if they already exist, before
@@ -681,16 +692,18 @@ namespace Evaluation_Tool
                 // earlier run.
                 string path2 = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportSystemRegister.txt";
                 // Create a file to write to.  
-                FileStream temp_var = File.Create(path2);
+                temp_var = File.Create(path2);
                 string path3 = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportSensorInfo.txt";
-                FileStream temp_var2 = File.Create(path3);
+                temp_var2 = File.Create(path3);
                 string os = string.Empty;
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-                // Only the first result's Caption is kept.
-                foreach (ManagementObject item in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
                 {
-                    os = item["Caption"].ToString();
-                    break;
+                    // Only the first result's Caption is kept.
+                    foreach (ManagementObject item in searcher.Get())
+                    {
+                        os = item["Caption"].ToString();
+                        break;
+                    }
                 }
                 String temp_var3;
                 temp_var3 = "Product Reference : " + RunningDevice.Sensor.Name 
@@ -717,6 +730,9 @@ namespace Evaluation_Tool
             }
             catch (Exception ex)
             {
+                // Handles left open by an earlier failure are closed here.
+                temp_var?.Close();
+                temp_var2?.Close();
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // These controls are re-enabled whether or not the file writes succeeded, ending the

@@ -88,10 +88,10 @@ namespace Evaluation_Tool
                 // manual mode nothing is checked.
                 foreach (string names in serialportname)
                 {
-                    if (names.Contains(ConnectedPortCom))
+                    if (names.Split(' ')[0] == ConnectedPortCom)
                     {
-                        // ON is always true, so this latches the flag once any entry contains the
-                        // connected port name.
+                        // ON is always true, so this latches the flag once any entry's port is the
+                        // connected port.
                         iscontain |= ON;
                     }
                 }
@@ -133,7 +133,7 @@ namespace Evaluation_Tool
             {
                 fcb_SerialPort.Items.Add(s);
             }
-            fcb_SerialPort.SelectedIndex = 0;
+            if (fcb_SerialPort.Items.Count > 0) fcb_SerialPort.SelectedIndex = 0;
         }
         #endregion
         #region Device Power Control
@@ -309,6 +309,14 @@ namespace Evaluation_Tool
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (!BackgroundWorker_GyproAcquisition.IsBusy)
+                {
+                    // A start that failed closes the record file it opened and leaves the running
+                    // state.
+                    if (cb_ReadingRecord.Checked) sw?.Close();
+                    EnableUI(true, false);
+                    lbl_ReadingGyproBusy.Visible = false;
+                }
             }
         }
 

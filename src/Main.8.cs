@@ -97,8 +97,10 @@ namespace Evaluation_Tool
                             DataRX_Gypro[3] = SensorData_Corrected.SelfTest;
                             DataRX_Gypro[4] = Sum;
 
-                            // Percentage of AcqTime elapsed, e.g. 1500 ms of 3000 ms gives 50.
-                            backgroundWorker.ReportProgress(Convert.ToInt32(DataRX_Gypro[0]) * 100 / AcqTime, DataRX_Gypro);
+                            // Percentage of AcqTime elapsed, e.g. 1500 ms of 3000 ms gives 50. Each
+                            // report carries its own copy of the samples, as the worker goes on
+                            // filling DataRX_Gypro while the UI thread plots.
+                            backgroundWorker.ReportProgress((int)(Convert.ToInt32(DataRX_Gypro[0]) * 100L / AcqTime), DataRX_Gypro.Clone());
                             ChronoPlot.Restart();
                         }
                     }
@@ -134,7 +136,7 @@ namespace Evaluation_Tool
 
                         // Integer division keeps this at 0. The startup-time branch of
                         // ProgressChanged does not use the percentage.
-                        backgroundWorker.ReportProgress(i / 3000, DataRX_Gypro);
+                        backgroundWorker.ReportProgress(i / 3000, DataRX_Gypro.Clone());
 
                     }
                 }
@@ -181,6 +183,9 @@ namespace Evaluation_Tool
 
             if (e.Error != null)
             {
+                // A failed recorded run still closes its record file, so the frames it wrote are
+                // kept.
+                if (cb_ReadingRecord.Checked && !IsDebug && !IsFreeAcq && !IsSupTime) sw.Close();
                 pgr_ReadingOutput.Value = 0;
                 lbl_ProgressReading.ForeColor = Constants.COLOR_GREY;
                 if (AskPoweroff && SerialPort_Arduino.IsOpen) { SerialPort_Arduino.Close(); }
@@ -825,11 +830,12 @@ namespace Evaluation_Tool
         {
             if (string.IsNullOrEmpty(TextBox_Gain.Text)) TextBox_Gain.Text = "0";
             if (string.IsNullOrEmpty(TextBox_Offset.Text)) TextBox_Offset.Text = "0";
+            string gain = TextBox_Gain.Text;
 
             try
             {
                 // Converts both boxes in place and flips the flag, so reads and writes parse them
-                // in the new base.
+                // in the new base. An offset that does not convert leaves the gain as it was too.
                 if (!DecHex_Cal_SARA)
                 {
                     TextBox_Gain.Text = ToHex(Convert.ToInt64(TextBox_Gain.Text));
@@ -847,6 +853,7 @@ namespace Evaluation_Tool
             }
             catch (Exception EX)
             {
+                TextBox_Gain.Text = gain;
                 MessageBox.Show(EX.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Cursor = Cursors.Default;
             }

@@ -253,6 +253,8 @@ namespace Evaluation_Tool
             if (string.IsNullOrEmpty(TextBox_B1.Text)) { TextBox_B1.Text = "0"; }
             if (string.IsNullOrEmpty(TextBox_B2.Text)) { TextBox_B2.Text = "0"; }
             if (string.IsNullOrEmpty(TextBox_TMID.Text)) { TextBox_TMID.Text = "0"; }
+            TextBox[] boxes = { TextBox_SF2, TextBox_B2, TextBox_B1, TextBox_B0, TextBox_SF1, TextBox_SF0, TextBox_TMID };
+            string[] shown = Array.ConvertAll(boxes, box => box.Text);
             try
             {
                 if (DecHex_Comp_SARA == false) // if HEX
@@ -267,7 +269,8 @@ namespace Evaluation_Tool
                     TextBox_TMID.Text = ToHex(Convert.ToInt64(TextBox_TMID.Text));
 
                     // The flag and caption change only after all seven boxes have converted. An
-                    // exception above leaves the flag as it was.
+                    // exception above leaves the flag and, through the catch, the boxes as they
+                    // were.
                     Button_DECHEX_TempComp.Text = "DEC";
                     DecHex_Comp_SARA = true;
                 }
@@ -288,6 +291,7 @@ namespace Evaluation_Tool
             }
             catch (Exception ee)
             {
+                for (int i = 0; i < boxes.Length; i++) { boxes[i].Text = shown[i]; }
                 MessageBox.Show(ee.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Cursor = Cursors.Default;
             }
@@ -512,6 +516,7 @@ namespace Evaluation_Tool
             //if textbox is empty
             if (string.IsNullOrEmpty(TextBox_Gain_SINA.Text)) { TextBox_Gain_SINA.Text = "0"; }
             if (string.IsNullOrEmpty(TextBox_Offset_SINA.Text)) { TextBox_Offset_SINA.Text = "0"; }
+            string gain = TextBox_Gain_SINA.Text;
             try
             {
                 if (DecHex_Cal_SINA == false) // Dec to hex
@@ -535,6 +540,8 @@ namespace Evaluation_Tool
             }
             catch (Exception ee)
             {
+                // An offset that does not convert leaves the gain as it was too.
+                TextBox_Gain_SINA.Text = gain;
                 FlatErrorAlert("error", ee.Message);
                 this.Cursor = Cursors.Default;
             }

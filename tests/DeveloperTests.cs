@@ -83,6 +83,9 @@ namespace Evaluation_Tool.Tests
             Assert.Equal(0x12345BC8, Developer.Read(s, 5));
             Assert.Equal(0xBC, Developer.Read(s, 5, 4, 11));
             Assert.Equal(0xB, Developer.Read(s, 5, 8, 11));
+            // Data wider than the field is cut to it.
+            Developer.Write(s, 5, 0x3BC, 4, 11);
+            Assert.Equal(0x12345BC8, Developer.Read(s, 5));
             // Address 0 goes out as -1 and still means register 0.
             Developer.Write(s, 0, 77);
             Assert.Equal(77, Developer.Read(s, 0));

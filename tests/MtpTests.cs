@@ -118,6 +118,15 @@ namespace Evaluation_Tool.Tests
             });
             Assert.Equal("Error : BSCALE value should be comprised between 0 (0) and 2097151 (1FFFFF) ", s.ClickAnswering("Button_Prog_Compensation_MTP_SINA", "OK", "OK"));
             Assert.Equal("Error : Gain value should be comprised between 0 (0) and 16383 (3FFF) ", s.ClickAnswering("Button_Prog_Calibration_MTP_SINA", "OK", "OK"));
+
+            // A later box that does not convert leaves every box, and the base, as they were.
+            Ui.Run(() => s.Get<TextBox>("TextBox_MTP_Offset_SINA").Text = "1x");
+            s.ClickAnswering("Button_DECHEX_MTP_SINA", "OK");
+            Ui.Run(() =>
+            {
+                Assert.Equal("10", s.Label("TextBox_MTP_V0"));
+                Assert.Equal("HEX", s.Label("Button_DECHEX_MTP_SINA"));
+            });
         }
     }
 
@@ -166,7 +175,46 @@ namespace Evaluation_Tool.Tests
                 Assert.Equal("7", s.Label("TextBox_TMID"));
                 s.Click("Button_ReadTempCal");
                 Assert.Equal("4000", s.Label("TextBox_Gain"));
+                s.Click("main_button3");
+                s.Get<TextBox>("TextBox_MTP_Offset").Text = "1x";
             });
+            // A later box that does not convert leaves every box as it was.
+            s.ClickAnswering("Button_DECHEX_MTP", "OK");
+            Ui.Run(() => Assert.Equal("65535", s.Label("TextBox_MTP_SF2")));
+        }
+
+        [Fact]
+        public void ClosedPortProgramsNothingAndReportsNoSlots()
+        {
+            System.IO.Ports.SerialPort port = s.Get<System.IO.Ports.SerialPort>("SerialPort_Arduino");
+            Ui.Run(() =>
+            {
+                s.Click("main_button3");
+                s.Click("Button_MTPSLOTNB");
+                foreach (string box in new[] { "SF2", "B2", "B1", "B0", "SF1", "SF0", "TMID" }) s.Get<TextBox>("TextBox_MTP_" + box).Text = "1";
+                s.Get<Label>("Label_CompCoefficientsProgrammed").Text = "";
+                port.Close();
+            });
+            try
+            {
+                s.ClickAnswering("Button_Prog_Compensation_MTP", "OK", "OK");
+                Ui.Run(() =>
+                {
+                    Assert.Equal("", s.Label("Label_CompCoefficientsProgrammed"));
+                    s.Get<Label>("Label_SlotsStatusA").Text = "";
+                    s.Get<GroupBox>("GroupBox_MTP3").Enabled = false;
+                });
+                s.ClickAnswering("Button_MTPSLOTNB", "OK");
+                Ui.Run(() =>
+                {
+                    Assert.Equal("", s.Label("Label_SlotsStatusA"));
+                    Assert.False(s.Get<GroupBox>("GroupBox_MTP3").Enabled);
+                });
+            }
+            finally
+            {
+                Ui.Run(() => port.Open());
+            }
         }
     }
 }

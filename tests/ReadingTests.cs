@@ -121,6 +121,22 @@ namespace Evaluation_Tool.Tests
             // SARA temperature: a 14-bit word after the host's shift.
             Assert.InRange(double.Parse(row[1]), 1, 16383);
             Assert.Equal("1", row[2]);
+
+            // A run that the board stops answering ends in an error, and its record file is
+            // still closed with what it holds.
+            System.IO.Ports.SerialPort port = s.Get<System.IO.Ports.SerialPort>("SerialPort_Arduino");
+            Ui.Run(() => s.Get<FlatUI.FlatNumeric>("nud_ReadingAcqTime").Value = 30);
+            s.ClickAnswering("btn_ReadingOutput", "Yes");
+            Ui.Run(() => port.WriteLine("1"));
+            Ui.Until(() => !s.Get<System.ComponentModel.BackgroundWorker>("BackgroundWorker_GyproAcquisition").IsBusy, 15, "the reading to fail");
+            Ui.Run(() =>
+            {
+                Assert.Null(s.Get<StreamWriter>("sw").BaseStream);
+                // The run's closing "1" started the board's stream again: stop it.
+                port.WriteLine("1");
+                System.Threading.Thread.Sleep(200);
+                port.DiscardInBuffer();
+            });
         }
     }
 }
