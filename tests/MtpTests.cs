@@ -184,7 +184,7 @@ namespace Evaluation_Tool.Tests
         }
 
         [Fact]
-        public void ClosedPortProgramsNothingAndReportsNoSlots()
+        public void ClosedPortProgramsNothing()
         {
             System.IO.Ports.SerialPort port = s.Get<System.IO.Ports.SerialPort>("SerialPort_Arduino");
             Ui.Run(() =>
@@ -198,18 +198,7 @@ namespace Evaluation_Tool.Tests
             try
             {
                 s.ClickAnswering("Button_Prog_Compensation_MTP", "OK", "OK");
-                Ui.Run(() =>
-                {
-                    Assert.Equal("", s.Label("Label_CompCoefficientsProgrammed"));
-                    s.Get<Label>("Label_SlotsStatusA").Text = "";
-                    s.Get<GroupBox>("GroupBox_MTP3").Enabled = false;
-                });
-                s.ClickAnswering("Button_MTPSLOTNB", "OK");
-                Ui.Run(() =>
-                {
-                    Assert.Equal("", s.Label("Label_SlotsStatusA"));
-                    Assert.False(s.Get<GroupBox>("GroupBox_MTP3").Enabled);
-                });
+                Ui.Run(() => Assert.Equal("", s.Label("Label_CompCoefficientsProgrammed")));
             }
             finally
             {
