@@ -32,7 +32,7 @@
 //         read sr, 22 reads nvm.
 //  - goutSelection / toutSelection: the last selector received with 2 / 5 (GOUT_SEL + 1,
 //    TOUT_SEL + 1). Output is compensated for SARA when the selector is 1 (GOUT_SEL_0_SARA,
-//    src/Main.8.cs:873-895) and for SINA when it is 2 (GOUT_SEL_1_SINA, src/Main.9.cs:590-613),
+//    src/Main.Acquisition.cs:873-895) and for SINA when it is 2 (GOUT_SEL_1_SINA, src/Main.SystemRegister.cs:590-613),
 //    which is what the program assumes when it divides by SF. Temperature is calibrated when
 //    the selector is 2 for both ASICs.
 //  - the analog self-test state (9 answers 1 while it passes; frames carry the same health in
