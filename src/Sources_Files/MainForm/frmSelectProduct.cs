@@ -27,7 +27,7 @@ namespace Evaluation_Tool.Sources_Files.MainForm
         {
             InitializeComponent();
 
-            List<string> products = Evaluation_Tool.Sources_Files.Products_List.GetProductsbySeries(series);
+            List<string> products = Products_List.GetProductsbySeries(series);
 
             // Overrides the size set in InitializeComponent.
             this.Width = 302;
