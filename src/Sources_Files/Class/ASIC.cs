@@ -11,7 +11,7 @@ namespace Evaluation_Tool.Sources_Files.Class
         private int m_otpsize;
         private int m_temprange;
         private int m_tempsf;
-        private bool m_type;
+        private bool m_isnewgen;
 
         /// <summary>
         /// otpsize, temprange and tempsf are all ints, so swapping them at a call site still
@@ -23,7 +23,7 @@ namespace Evaluation_Tool.Sources_Files.Class
             m_otpsize = otpsize;
             m_temprange = temprange;
             m_tempsf = tempsf;
-            m_type = isnewgen;
+            m_isnewgen = isnewgen;
         }
         public string Name
         {
@@ -45,13 +45,10 @@ namespace Evaluation_Tool.Sources_Files.Class
             get { return m_tempsf; }
             set { m_tempsf = value; }
         }
-        /// <summary>
-        /// Backed by m_type, set from the isnewgen argument.
-        /// </summary>
         public bool isNewGen
         {
-            get { return m_type; }
-            set { m_type = value; }
+            get { return m_isnewgen; }
+            set { m_isnewgen = value; }
         }
     }
 }

@@ -14,18 +14,18 @@ namespace Evaluation_Tool.Sources_Files.Class
 
         // Compensation tags of the device
         private bool m_outputcompensated;
-        private bool m_tempcompensated;
+        private bool m_tempcalibrated;
 
         /// <summary>
         /// All arguments are stored as given, with no null check.
         /// </summary>
-        public Device(Sensor sensor, EVB evb, string uid, bool outputcompensated, bool tempcompensated)
+        public Device(Sensor sensor, EVB evb, string uid, bool outputcompensated, bool tempcalibrated)
         {
             m_sensor = sensor;
             m_evb = evb;
             m_uid = uid;
             m_outputcompensated = outputcompensated;
-            m_tempcompensated = tempcompensated;
+            m_tempcalibrated = tempcalibrated;
         }
 
         public Sensor Sensor
@@ -51,14 +51,10 @@ namespace Evaluation_Tool.Sources_Files.Class
             set { m_outputcompensated = value; }
         }
 
-        /// <summary>
-        /// Backed by m_tempcompensated, set from the tempcompensated argument despite the different
-        /// name.
-        /// </summary>
         public bool TempCal
         {
-            get { return m_tempcompensated; }
-            set { m_tempcompensated = value; }
+            get { return m_tempcalibrated; }
+            set { m_tempcalibrated = value; }
         }
     }
 }

@@ -4,7 +4,7 @@ namespace Evaluation_Tool.Sources_Files.Class
     {
         // Sensor class contains all caracteristics of sensor
         private string m_name;
-        private bool m_type;
+        private bool m_isaccelero;
         private bool m_deriv;
         private double m_inrange;
         private double m_tempmin;
@@ -14,15 +14,14 @@ namespace Evaluation_Tool.Sources_Files.Class
         private double[] m_firfilter;
         private string _series;
         /// <summary>
-        /// Argument order differs from field order, with series first, then name. type becomes
-        /// IsAccelero and deriv becomes IsDeriv; the catalogue sets both true for AXO sensors and
-        /// both false for GYPRO sensors.
+        /// Argument order differs from field order, with series first, then name. The catalogue
+        /// sets isaccelero and deriv both true for AXO sensors and both false for GYPRO sensors.
         /// </summary>
-        public Sensor(string series, string name, bool type, bool deriv, double inrange, double tempmin, double tempmax, ASIC asic, int sf, double[] filter)
+        public Sensor(string series, string name, bool isaccelero, bool deriv, double inrange, double tempmin, double tempmax, ASIC asic, int sf, double[] filter)
         {
             _series = series;
             m_name = name;
-            m_type = type;
+            m_isaccelero = isaccelero;
             m_deriv = deriv;
             m_inrange = inrange;
             m_tempmin = tempmin;
@@ -38,13 +37,10 @@ namespace Evaluation_Tool.Sources_Files.Class
             get { return m_name; }
             set { m_name = value; }
         }
-        /// <summary>
-        /// Backed by m_type, set from the type argument.
-        /// </summary>
         public bool IsAccelero
         {
-            get { return m_type; }
-            set { m_type = value; }
+            get { return m_isaccelero; }
+            set { m_isaccelero = value; }
         }
         public bool IsDeriv
         {
