@@ -22,7 +22,7 @@ namespace Evaluation_Tool
             if (!IsSupTime)
             {
                 int nSamp = 0;
-                double OffSet_noand = 0;
+                double AutoCalOffset = 0;
                 // Frames per second for the angle integration: the nominal rate until the
                 // auto-calibration second, when it runs, measures it.
                 int DataNum = Constants.DATARATE_DEFAULT_SUT;
@@ -52,13 +52,13 @@ namespace Evaluation_Tool
                                 SensorData_Corrected = ReadSensorOutputAveraged(1);
 
                                 AutoCalibration = false;
-                                OffSet_noand = SensorData_Corrected.Output;
+                                AutoCalOffset = SensorData_Corrected.Output;
                                 DataNum = SensorData_Corrected.N;
                             }
                             else
                             {
                                 SensorData_Corrected = ReadSensorOutput();
-                                SensorData_Corrected.Output -= OffSet_noand;
+                                SensorData_Corrected.Output -= AutoCalOffset;
 
                                 // The angle is integrated from the offset-corrected sample before
                                 // filtering. It comes back through Sum, not through the return
@@ -136,7 +136,7 @@ namespace Evaluation_Tool
 
                         // Integer division keeps this at 0. The startup-time branch of
                         // ProgressChanged does not use the percentage.
-                        backgroundWorker.ReportProgress(i / 3000, DataRX_Gypro.Clone());
+                        backgroundWorker.ReportProgress(i / Constants.ACQ_TIME_SUT, DataRX_Gypro.Clone());
 
                     }
                 }
@@ -172,8 +172,8 @@ namespace Evaluation_Tool
 
             if (!IsSupTime)
             {
-                SerialPort_Arduino.WriteLine("1");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorOutputRead);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
 
             // Clearing after the pause drops bytes still queued from this run, so the next run
@@ -358,7 +358,7 @@ namespace Evaluation_Tool
 
         #region ReadSensor
 
-        private Evaluation_Tool.Sources_Files.Class.SensorData ReadSensorOutput()
+        private SensorData ReadSensorOutput()
         {
             double Sensor_value, Temp;
             int Sensor_SelfTest;
@@ -415,7 +415,7 @@ namespace Evaluation_Tool
 
             return new SensorData(Sensor_value, Temp, Sensor_SelfTest, 1);
         }
-        private Evaluation_Tool.Sources_Files.Class.SensorData ReadSensorOutputAveraged(int _AcqTime)
+        private SensorData ReadSensorOutputAveraged(int _AcqTime)
         {
             Stopwatch ChronoAcquisition = new Stopwatch();
             ChronoAcquisition.Start();
@@ -476,9 +476,7 @@ namespace Evaluation_Tool
             double Temp = TempValueSum / DataSetSize;
             // Integer division: the averaged self-test is 1 only when every frame in the window
             // had the flag set.
-            int Sensor_SelfTest1 = Sensor_SelfTest_Sum / DataSetSize;
-
-            return new SensorData(SensorValue, Temp, Sensor_SelfTest1, DataSetSize);
+            return new SensorData(SensorValue, Temp, Sensor_SelfTest_Sum / DataSetSize, DataSetSize);
         }
         #endregion
 
@@ -500,7 +498,7 @@ namespace Evaluation_Tool
                     Sum = -1;
 
                 Sum = Math.Asin(Sum);
-                Sum = (Sum * 180) / 3.14159265359;
+                Sum = (Sum * 180) / Constants.MATH_PI;
             }
             else
             {
@@ -561,7 +559,7 @@ namespace Evaluation_Tool
                 chart_ReadingOutput.Series["Rate"].Points.AddXY(TempDate, Data[1]);
                 // Keeps a sliding window of 399 points, and the X axis minimum follows the oldest
                 // one.
-                if (chart_ReadingOutput.Series["Rate"].Points.Count >= 400)
+                if (chart_ReadingOutput.Series["Rate"].Points.Count >= Constants.DEFAULT_NB_PTS_CHART)
                 {
                     chart_ReadingOutput.Series["Rate"].Points.RemoveAt(0);
                     // 86,400,000 ms is 24 h; longer runs show days in the labels.
@@ -671,10 +669,10 @@ namespace Evaluation_Tool
             try
             {
                 // Command "5" followed by "1" selects raw temperature. Each write is given 50 ms.
-                SerialPort_Arduino.WriteLine("5");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorToutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("1");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
 
                 Label_RAWCAL_TempOut.ForeColor = Constants.COLOR_GREY;
@@ -697,10 +695,10 @@ namespace Evaluation_Tool
             try
             {
                 // Command "5" followed by "2" selects calibrated temperature.
-                SerialPort_Arduino.WriteLine("5");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorToutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("2");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
 
                 Label_RAWCAL_TempOut.ForeColor = Constants.COLOR_BLUE;
@@ -727,8 +725,8 @@ namespace Evaluation_Tool
                 try
                 {
                     // Command "7" replies with two decimal lines, gain first and then offset.
-                    SerialPort_Arduino.WriteLine("7");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCalibration);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     TextBox_Gain.Text = SerialPort_Arduino.ReadLine();
                     TextBox_Offset.Text = SerialPort_Arduino.ReadLine();
                 }
@@ -741,8 +739,8 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("7");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCalibration);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     TextBox_Gain.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
                     TextBox_Offset.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
                 }
@@ -810,12 +808,12 @@ namespace Evaluation_Tool
             try
             {
                 // Command "6" takes gain and then offset, the same order as the read.
-                SerialPort_Arduino.WriteLine("6");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCalibration);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(lTempGain.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(lTempOffset.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 FlatErrorAlert("succes", "Coefficients written !");
             }
@@ -879,10 +877,10 @@ namespace Evaluation_Tool
         {
             try
             {
-                SerialPort_Arduino.WriteLine("2");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorGoutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("1");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
 
                 Label_RAWCOMP_TempOut.ForeColor = Constants.COLOR_BLUE;
@@ -904,10 +902,10 @@ namespace Evaluation_Tool
         {
             try
             {
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorGoutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("2");
-                Thread.Sleep(50);
-                SerialPort_Arduino.WriteLine("2");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
 
                 Label_RAWCOMP_TempOut.ForeColor = Constants.COLOR_GREY;

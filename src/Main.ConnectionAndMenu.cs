@@ -31,7 +31,7 @@ namespace Evaluation_Tool
         /// elements before DatasFiltering runs. Until N_FIR samples have arrived, slots not yet
         /// written still enter the sum with whatever they hold.
         /// </summary>
-        private double[] x_buffer = new double[25];
+        private double[] x_buffer = new double[N_FIR];
         private string path = "";
         // The port-check timer, held by the form so that the GC does not reclaim it.
         private System.Threading.Timer timerItem;
@@ -207,17 +207,17 @@ namespace Evaluation_Tool
                     // returns the reply to "24" and not stale output.
                     SerialPort_Arduino.DiscardInBuffer();
                     SerialPort_Arduino.DiscardOutBuffer();
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     lbl_Power.Text = DeviceName + "\n\rConnected !";
                     lbl_Power.ForeColor = Constants.COLOR_BLUE;
                     // "24" works as a handshake: the firmware must send back exactly "24",
                     // matching the firmware version named in the error message below.
-                    SerialPort_Arduino.WriteLine("24");
-                    System.Threading.Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_lantelixFirmwareVersion);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // ReadLine blocks the UI thread until a line ending in NewLine arrives or
                     // ReadTimeout expires. A TimeoutException goes to the generic catch below,
                     // with Power still false.
-                    if (SerialPort_Arduino.ReadLine() != "24")
+                    if (SerialPort_Arduino.ReadLine() != Constants.ASSIOCIATED_FW)
                     {
                         // This return leaves the port open with Power false. The next connect
                         // attempt closes it first, in the IsOpen branch above.
@@ -229,16 +229,16 @@ namespace Evaluation_Tool
                     // Each command here is written and its reply read before the next one is sent
                     // (15, then 17, then 16). Reordering these pairs mixes up part ID, board
                     // version and reference name.
-                    SerialPort_Arduino.WriteLine("15");
-                    System.Threading.Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorUID);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     String TmpPartID = SerialPort_Arduino.ReadLine();
 
-                    SerialPort_Arduino.WriteLine("17"); //Read EVB version
-                    System.Threading.Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_EVBVersion); //Read EVB version
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     String EVB_Version = SerialPort_Arduino.ReadLine();
 
-                    SerialPort_Arduino.WriteLine("16");
-                    System.Threading.Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorProductName);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     String TmpReferenceName = SerialPort_Arduino.ReadLine();
 
                     List<Sensor> AllSensors = Products_List.InitInertialProducts();
@@ -368,7 +368,7 @@ namespace Evaluation_Tool
                         main_button5.PerformClick();
                     }
                 }
-                catch (System.OverflowException) when (!RetryingConnection)
+                catch (OverflowException) when (!RetryingConnection)
                 {
                     //Do not display Exception message due to serial port error only: the
                     //connection is tried again, twice at most; an overflow in a retry is shown
@@ -380,19 +380,19 @@ namespace Evaluation_Tool
                     if (!Power) PowerAction();
                     RetryingConnection = false;
                 }
-                catch (System.Exception)
+                catch (Exception)
                 {
                     // Every failure other than a first OverflowException ends here: a read
                     // timeout, an unknown product or board, a port that cannot be opened, or an
                     // overflow during a retry. The cursor is
                     // reset here because the shared reset at the end is also reached.
                     this.Cursor = Cursors.Default;
-                    System.Windows.Forms.MessageBox.Show(
+                    MessageBox.Show(
                         "Please, make sure that you have connected the Arduino board to your " +
                         "computer with the correct firmware (sketch) version. The evaluation " +
                         "tool software can only work with the Evaluation Tool firmware 24 version.",
                         "Error during the connexion with the Arduino Board",
-                        System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                        MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
             else
@@ -874,7 +874,7 @@ namespace Evaluation_Tool
             }
             catch (Exception bug)
             {
-                System.Windows.Forms.MessageBox.Show(bug.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                MessageBox.Show(bug.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.Cursor = Cursors.Default;
                 return;
             }

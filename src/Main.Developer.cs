@@ -25,57 +25,57 @@ namespace Evaluation_Tool
             Cursor = Cursors.WaitCursor;
             try
             {
-                UInt64 tmp = 0;
-                UInt64 tmp2 = 0;
+                UInt64 phaseValue = 0;
+                UInt64 registerValue = 0;
 
-                tmp = Convert.ToUInt32(this.TextBox_Demodphase.Text);
+                phaseValue = Convert.ToUInt32(this.TextBox_Demodphase.Text);
 
                 if (RunningDevice.Sensor.ASIC.isNewGen)
                 {
                     // "20" followed by a register number reads that register, as used throughout
                     // this form; the reply comes back as one decimal text line.
-                    SerialPort_Arduino.WriteLine("20");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     SerialPort_Arduino.WriteLine("32");
-                    Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // 0xF03FFFFF clears bits 22 to 27, the six-bit phase field of register 32. A
                     // phase of 5 becomes 5 << 22 = 0x01400000.
-                    tmp2 = Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0xF03FFFFF;
-                    tmp = tmp << 22;
-                    tmp2 = tmp2 | tmp;
+                    registerValue = Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0xF03FFFFF;
+                    phaseValue = phaseValue << 22;
+                    registerValue = registerValue | phaseValue;
 
                     // "21", then the register number, then the value writes that register. This is
                     // sent only after the read above succeeded; an exception there skips the
                     // write.
-                    SerialPort_Arduino.WriteLine("21");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     SerialPort_Arduino.WriteLine("32");
-                    Thread.Sleep(50);
-                    SerialPort_Arduino.WriteLine(Convert.ToString(tmp2));
+                    Thread.Sleep(Constants.TRANSFERT_USB);
+                    SerialPort_Arduino.WriteLine(Convert.ToString(registerValue));
                 }
                 else
                 {
-                    SerialPort_Arduino.WriteLine("20");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     SerialPort_Arduino.WriteLine("25");
-                    Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // On the older generation the phase sits in bits 26 to 31 of register 25.
                     // 0x03FFFFFF keeps bits 0 to 25, and a phase of 5 becomes 5 << 26 =
                     // 0x14000000.
-                    tmp2 = Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x03FFFFFF;
-                    tmp = tmp << 26;
-                    tmp2 = tmp2 | tmp;
+                    registerValue = Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x03FFFFFF;
+                    phaseValue = phaseValue << 26;
+                    registerValue = registerValue | phaseValue;
 
-                    SerialPort_Arduino.WriteLine("21");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     SerialPort_Arduino.WriteLine("25");
-                    Thread.Sleep(50);
-                    SerialPort_Arduino.WriteLine(Convert.ToString(tmp2));
+                    Thread.Sleep(Constants.TRANSFERT_USB);
+                    SerialPort_Arduino.WriteLine(Convert.ToString(registerValue));
 
 
                 }
 
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception error)
             {
@@ -91,12 +91,11 @@ namespace Evaluation_Tool
                 TextBox_Write.Text = nomFich;
 
                 string text = null;
-                text = System.IO.File.ReadAllText(nomFich);
+                text = File.ReadAllText(nomFich);
                 MessageBox.Show(text);
                 // Splitting on '\n' leaves a trailing '\r' on lines from CRLF files, and that '\r'
                 // is stripped from the value below.
-                string[] lines = text.Split('\n');
-                TrimingFile = lines;
+                TrimingFile = text.Split('\n');
 
                 string[] fields = null;
 
@@ -160,8 +159,8 @@ namespace Evaluation_Tool
                 SystemRegisterOriginalSARA[27] = "400";
                 SystemRegisterOriginalSARA[28] = "2611561338";
 
-                SerialPort_Arduino.WriteLine("19");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteAllSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // The new generation takes a single pass of the file values. The older generation
                 // takes two full "19" sequences: first SystemRegisterOriginalSARA, then the file
@@ -171,7 +170,7 @@ namespace Evaluation_Tool
                     for (int i = 1; i <= RunningDevice.Sensor.ASIC.OTPSize; i++)
                     {
                         SerialPort_Arduino.WriteLine(SystemRegister[i]);
-                        Thread.Sleep(50);
+                        Thread.Sleep(Constants.TRANSFERT_USB);
                     }
                 }
                 else
@@ -180,17 +179,17 @@ namespace Evaluation_Tool
                     for (int i = 1; i <= RunningDevice.Sensor.ASIC.OTPSize; i++)
                     {
                         SerialPort_Arduino.WriteLine(SystemRegisterOriginalSARA[i]);
-                        Thread.Sleep(50);
+                        Thread.Sleep(Constants.TRANSFERT_USB);
                     }
                     Thread.Sleep(2500);
 
 
-                    SerialPort_Arduino.WriteLine("19");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteAllSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     for (int i = 1; i <= RunningDevice.Sensor.ASIC.OTPSize; i++)
                     {
                         SerialPort_Arduino.WriteLine(SystemRegister[i]);
-                        Thread.Sleep(50);
+                        Thread.Sleep(Constants.TRANSFERT_USB);
                     }
                 }
                 // Everything here runs on the UI thread. With an OTPSize of 60 the
@@ -245,19 +244,19 @@ namespace Evaluation_Tool
                 return;
             }
 
-            int tmp_int = Convert.ToInt32(this.TextBox_MemoryAddress.Text);
+            int address = Convert.ToInt32(this.TextBox_MemoryAddress.Text);
             // Valid addresses run from 0 to OTPSize - 1 of the running ASIC.
-            if ((tmp_int > RunningDevice.Sensor.ASIC.OTPSize-1) | (tmp_int < 0))
+            if ((address > RunningDevice.Sensor.ASIC.OTPSize-1) | (address < 0))
             {
                 MessageBox.Show("Error : address value should be comprised between 0 and 82 for SINA and 0 and 60 for SARA", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Cursor = Cursors.Default;
                 return;
             }
-            else if (tmp_int == 0)
+            else if (address == 0)
             {
                 // Address 0 is sent as -1, matching the zero-to-minus-one substitution used for
                 // data values.
-                tmp_int = -1;
+                address = -1;
             }
             Int64 data = 0;
 
@@ -265,10 +264,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("20");
-                    Thread.Sleep(50);
-                    SerialPort_Arduino.WriteLine(Convert.ToString(tmp_int));
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
+                    SerialPort_Arduino.WriteLine(Convert.ToString(address));
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // If the read throws, data stays 0 and a masked result of 0 is still shown.
                     data = Convert.ToInt64(SerialPort_Arduino.ReadLine());
                 }
@@ -282,10 +281,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("22");
-                    Thread.Sleep(50);
-                    SerialPort_Arduino.WriteLine(Convert.ToString(tmp_int));
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadMTP);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
+                    SerialPort_Arduino.WriteLine(Convert.ToString(address));
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     data = Convert.ToInt64(SerialPort_Arduino.ReadLine());
                 }
                 catch (Exception error)
@@ -328,15 +327,15 @@ namespace Evaluation_Tool
                 TextBox_MemoryData.Text = "0";
             }
 
-            Int64 tmp_uint = 0;
+            Int64 address = 0;
             // Both values must be non-negative decimal numbers that fit in 32 bits; they are
             // parsed before any serial traffic.
-            tmp_uint = Convert.ToUInt32(this.TextBox_MemoryAddress.Text);
+            address = Convert.ToUInt32(this.TextBox_MemoryAddress.Text);
             Int64 data_uint = 0;
             data_uint = Convert.ToUInt32(this.TextBox_MemoryData.Text);
-            Int64 data2_uint = 0;
+            Int64 registerValue = 0;
 
-            if ((tmp_uint > RunningDevice.Sensor.ASIC.OTPSize-1) | (tmp_uint < 0))
+            if ((address > RunningDevice.Sensor.ASIC.OTPSize-1) | (address < 0))
             {
                 MessageBox.Show("Error : address value should be comprised between 0 and 82 for SINA and 0 and 60 for SARA", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Cursor = Cursors.Default;
@@ -348,10 +347,10 @@ namespace Evaluation_Tool
                 Cursor = Cursors.Default;
                 return;
             }
-            else if (tmp_uint == 0)
+            else if (address == 0)
             {
                 // Address 0 is sent as -1, as in the read path.
-                tmp_uint = -1;
+                address = -1;
             }
 
             
@@ -363,11 +362,11 @@ namespace Evaluation_Tool
 
             try
             {
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
-                SerialPort_Arduino.WriteLine(Convert.ToString(tmp_uint));
-                Thread.Sleep(50);
-                data2_uint = Convert.ToInt64(SerialPort_Arduino.ReadLine());
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
+                SerialPort_Arduino.WriteLine(Convert.ToString(address));
+                Thread.Sleep(Constants.TRANSFERT_USB);
+                registerValue = Convert.ToInt64(SerialPort_Arduino.ReadLine());
 
                 Int64 mask_opti = 0xFFFFFFFF;
 
@@ -378,16 +377,16 @@ namespace Evaluation_Tool
                 mask_opti = mask_opti - ((long)Math.Pow(2, msb + 1) - 1);
                 mask_opti = mask_opti + (long)Math.Pow(2, lsb + 0) - 1;
 
-                data2_uint &= mask_opti;
+                registerValue &= mask_opti;
                 // Continuing the example, data 0xBC becomes 0xBC0 and fills the cleared bits 4 to
                 // 11. Data bits that fall outside the field (0xFFFFFFFF - mask_opti) are dropped.
                 data_uint = (data_uint << lsb) & (0xFFFFFFFF - mask_opti);
-                data_uint = data_uint | data2_uint;
+                data_uint = data_uint | registerValue;
 
-                SerialPort_Arduino.WriteLine("21");
-                Thread.Sleep(50);
-                SerialPort_Arduino.WriteLine(Convert.ToString(tmp_uint));
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
+                SerialPort_Arduino.WriteLine(Convert.ToString(address));
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // A result of zero goes out as -1, as zero values do elsewhere in this form.
                 if (data_uint == 0)
@@ -423,9 +422,9 @@ namespace Evaluation_Tool
 
             try
             {
-                SerialPort_Arduino.WriteLine("18");
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadAllSR);
 
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 {
                     int i = 0;
@@ -453,8 +452,8 @@ namespace Evaluation_Tool
             try
             {
                 byte[] b = new byte[8];
-                SerialPort_Arduino.WriteLine("23");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSPI);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 for (int i=0; i<=7; i++)
                 {
                     // Each Read call asks for one byte and blocks until it arrives or the port
@@ -757,17 +756,17 @@ namespace Evaluation_Tool
                 UInt64 trim_c2vgain = 0xE0000000;
                 UInt64 trim_highadcgain = 0x78000;
                 Double C2V_Drive = 0.0F;
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("19");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Bits 15 to 18 of register 19 (0x78000), range 0 to 15.
                 trim_highadcgain = (Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x78000)>>15;
 
-                 SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                 SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("18");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Bits 29 to 31 of register 18, range 0 to 7. The gain is 110·(1 + c2v) / (9·(1 +
                 // highadc)); for c2v 3 and highadc 1 that is 440 / 18 = 24.44 V/pF. Its limits are
                 // 110 / 144 = 0.76 and 880 / 9 = 97.78.
@@ -782,17 +781,17 @@ namespace Evaluation_Tool
                 UInt64 trim_HighAdcLowDrive = 0x3FFF;
                 UInt64 trim_LowAdcLowDrive= 0x4000;
 
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("18");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Bits 0 to 12 of register 18 hold the low-ADC offset trim, and bits 13 to 25
                 // (0x3FFE000) hold the high-ADC one; both are 13 bits wide.
                 trim_LowAdcLowDrive = Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x1FFF;
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("18");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 trim_HighAdcLowDrive = (Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x3FFE000) >>13;
 
                 // The casts to long make the difference signed; unsigned subtraction would wrap
@@ -805,10 +804,10 @@ namespace Evaluation_Tool
 
                 Double ADCGAIN_Drive = 0.0F;
                 Int64 trim_adcmatching = 0x3FF;
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("11");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 trim_adcmatching = Convert.ToInt64(SerialPort_Arduino.ReadLine()) & 0xFFFFF;
 
                 // 0x800 (2048) counts as 100 %. A 20-bit value of 2048 shows 100 %, and 2150 shows
@@ -837,17 +836,17 @@ namespace Evaluation_Tool
                 UInt64 trim_c2vgain = 0x00000070;
                 UInt64 trim_highadcgain = 0x0000000F; 
                 Double C2V_Sense = 0.0F;
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("19");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Bits 0 to 3 of register 19, range 0 to 15.
                 trim_highadcgain = (Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x0000000F);
 
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("19");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Bits 4 to 6 of register 19, range 0 to 7. The gain below uses the same formula
                 // as the drive side.
                 trim_c2vgain = (Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x00000070) >> 4;
@@ -863,17 +862,17 @@ namespace Evaluation_Tool
 
                
 
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("17");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Register 17 has the same offset layout as register 18 on the drive side: bits 0
                 // to 12 are low-ADC and bits 13 to 25 are high-ADC.
                 trim_LowAdcLowSense = Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x1FFF;
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("17");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 trim_HighAdcLowSense = (Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0x3FFE000) >> 13;
 
                 // Signed difference in 1.5 fF steps, as on the drive side.
@@ -884,10 +883,10 @@ namespace Evaluation_Tool
 
                 Double ADCGAIN_Sense = 0.0F;
                 Int64 trim_adcmatching = 0x3FF;
-                SerialPort_Arduino.WriteLine("20");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("23");
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // The sense ADC matching value comes from register 23 and is scaled below so that
                 // 2048 shows as 100 %.
                 trim_adcmatching = Convert.ToInt64(SerialPort_Arduino.ReadLine()) & 0xFFFFF;

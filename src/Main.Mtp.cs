@@ -1,3 +1,4 @@
+using Evaluation_Tool.Sources_Files.Class;
 using System;
 using System.IO.Ports;
 using System.Management;
@@ -23,8 +24,8 @@ namespace Evaluation_Tool
                 // Command "11" asks for the programming iteration. The reply is read as one
                 // decimal line after a 50 ms pause. ReadLine blocks until a newline arrives or the
                 // port's read timeout expires.
-                SerialPort_Arduino.WriteLine("11");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorMTPSlotsNumber);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // If the write, the read or the parse throws, the message is shown and the labels
                 // and GroupBox_MTP3 stay as they were.
                 MTPIteration = Convert.ToInt64(SerialPort_Arduino.ReadLine());
@@ -36,15 +37,15 @@ namespace Evaluation_Tool
                 return;
             }
 
-            slot_nb = Convert.ToInt64(MTPIteration);
+            slot_nb = MTPIteration;
 
             // Builds an 8-character bit string with the most significant bit first. For example,
             // an iteration of 7 gives "00000111" and 63 gives "00111111".
             for (long i = 7; i >= 0; i += -1)
             {
-                bool slotfree = Convert.ToBoolean(slot_nb & Convert.ToInt64(Math.Pow(2, i)));
+                bool slotUsed = Convert.ToBoolean(slot_nb & Convert.ToInt64(Math.Pow(2, i)));
 
-                if (slotfree == true)
+                if (slotUsed == true)
                 {
                     slotfreestatus = slotfreestatus + "1";
                 }
@@ -251,22 +252,22 @@ namespace Evaluation_Tool
                 // Command "12" is followed by exactly seven lines in the fixed order SF2, B2, B1,
                 // B0, SF1, SF0, TMID. The receiving side reads them by position, so reordering or
                 // dropping one shifts every later value. Each line is followed by a 50 ms pause.
-                SerialPort_Arduino.WriteLine("12");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCompensationMTP);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_SF2.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_B2.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_B1.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_B0.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_SF1.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_SF0.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_TMID.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
@@ -282,8 +283,8 @@ namespace Evaluation_Tool
             {
                 // Command "14" is sent after the coefficients, and the label below treats it as
                 // the slot status refresh. It is sent only once the coefficients were written.
-                SerialPort_Arduino.WriteLine("14");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorUpdateMTPSlotNumber);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
@@ -364,12 +365,12 @@ namespace Evaluation_Tool
             try
             {
                 // Command "13" is followed by two lines, gain first and then offset.
-                SerialPort_Arduino.WriteLine("13");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCalibrationMTP);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_Gain_Sensor.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(MTP_Offset_Sensor.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
@@ -619,8 +620,8 @@ namespace Evaluation_Tool
 
             try
             {
-                SerialPort_Arduino.WriteLine("11");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorMTPSlotsNumber);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // A failed read shows its message and leaves the labels as they were.
                 MTPIteration = Convert.ToInt64(SerialPort_Arduino.ReadLine());
             }
@@ -631,15 +632,15 @@ namespace Evaluation_Tool
                 return;
             }
 
-            slot_nb = Convert.ToInt64(MTPIteration);
+            slot_nb = MTPIteration;
 
             // This is the same decoding as the SARA slot read, but over 5 bits, so 31 means all
             // five slots are used. For example, 7 gives "00111".
             for (long i = 4; i >= 0; i += -1)
             {
-                bool slotfree = Convert.ToBoolean(slot_nb & Convert.ToInt64(Math.Pow(2, i)));
+                bool slotUsed = Convert.ToBoolean(slot_nb & Convert.ToInt64(Math.Pow(2, i)));
 
-                if (slotfree == true)
+                if (slotUsed == true)
                 {
                     slotfreestatus = slotfreestatus + "1";
                 }

@@ -151,8 +151,7 @@ namespace Evaluation_Tool
             // The UID is copied only while powered and when a UID is known.
             if (Power && !string.IsNullOrEmpty(RunningDevice.Uid))
             {
-                string msg = RunningDevice.Uid;
-                Clipboard.SetText(msg);
+                Clipboard.SetText(RunningDevice.Uid);
                 lbl_Power.Text = DeviceName + "\r\n"+ RunningDevice.Evb.Name + "\r\n" + RunningDevice.Sensor.Series+" / "+RunningDevice.Sensor.Name +" : " + RunningDevice.Uid+ "\r\nUID copied to the clipboard !";
                 Timer1.Enabled = true;
             }
@@ -296,7 +295,7 @@ namespace Evaluation_Tool
                     if (Init_Acquisition_Gypro()) return;
                     // The "1" command goes out before the worker starts reading, so the worker
                     // begins with the command already sent.
-                    SerialPort_Arduino.WriteLine("1");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorOutputRead);
                     BackgroundWorker_GyproAcquisition.RunWorkerAsync(); // launch acquisition into background worker
                 }
                 else
@@ -329,7 +328,7 @@ namespace Evaluation_Tool
                     // The mode is set up before the charts are initialised.
                     Init_FreeCompass();
                     InitAllCharts();
-                    SerialPort_Arduino.WriteLine("1");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorOutputRead);
                     BackgroundWorker_GyproAcquisition.RunWorkerAsync();
                 }
             }
@@ -363,7 +362,7 @@ namespace Evaluation_Tool
                 {
                     if (Init_Debug()) return;
                     InitAllCharts();
-                    SerialPort_Arduino.WriteLine("1");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorOutputRead);
                     BackgroundWorker_GyproAcquisition.RunWorkerAsync();
                 }
             }
@@ -382,7 +381,7 @@ namespace Evaluation_Tool
                     Init_Acquisition_Startuptime();
                     // Startup-time mode sends "10" instead of "1" and leaves the charts as they
                     // are.
-                    SerialPort_Arduino.WriteLine("10");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorStartupTime);
                     BackgroundWorker_GyproAcquisition.RunWorkerAsync();
                 }
             }
@@ -427,8 +426,7 @@ namespace Evaluation_Tool
             // On cancel the directory text is left unchanged.
             if (result == DialogResult.OK)
             {
-                string userpath = FolderBrowserDialog1.SelectedPath;
-                tb_ReadingDirectory.Text = userpath;
+                tb_ReadingDirectory.Text = FolderBrowserDialog1.SelectedPath;
             }
 
         }
@@ -505,7 +503,7 @@ namespace Evaluation_Tool
                 chart_ReadingTemp.ChartAreas[0].AxisY.Minimum = RunningDevice.Sensor.TempMin;
                 chart_ReadingTemp.ChartAreas[0].AxisY.Maximum = RunningDevice.Sensor.TempMax;
                 // Five intervals across the sensor range; for example -40 to 85 gives 25.
-                chart_ReadingTemp.ChartAreas[0].AxisY.Interval = ((double)RunningDevice.Sensor.TempMax - RunningDevice.Sensor.TempMin)/5;
+                chart_ReadingTemp.ChartAreas[0].AxisY.Interval = (RunningDevice.Sensor.TempMax - RunningDevice.Sensor.TempMin)/5;
             }
             else
             {
@@ -573,7 +571,7 @@ namespace Evaluation_Tool
             {
                 chart_LiveTemp.ChartAreas[0].AxisY.Minimum = RunningDevice.Sensor.TempMin;
                 chart_LiveTemp.ChartAreas[0].AxisY.Maximum = RunningDevice.Sensor.TempMax;
-                chart_LiveTemp.ChartAreas[0].AxisY.Interval = ((double)RunningDevice.Sensor.TempMax - RunningDevice.Sensor.TempMin) / 5;
+                chart_LiveTemp.ChartAreas[0].AxisY.Interval = (RunningDevice.Sensor.TempMax - RunningDevice.Sensor.TempMin) / 5;
                 chart_LiveTemp.Series["Series1"].Color = Constants.COLOR_BLUE;
                 gb_LiveTemp.Text = "Temperature (°C)";
             }

@@ -213,31 +213,31 @@ namespace Evaluation_Tool
                 // Reordering, adding or dropping a value shifts every later field on the board
                 // side. The 50 ms pause after each line spaces the writes, so the sequence blocks
                 // the UI thread for about 12 × 50 = 600 ms.
-                SerialPort_Arduino.WriteLine("12");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCompensationMTP);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 SerialPort_Arduino.WriteLine(compV0.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compS0.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compTempV0.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compANull.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compAScale.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compBNull.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compBScale.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compCNull.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compCScale.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compDNull.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compDScale.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
@@ -254,8 +254,8 @@ namespace Evaluation_Tool
             Label_CompCoefficientsProgrammed_SINA.Text = "Temperature Compensation Coefficients Programmed !";
             try
             {
-                SerialPort_Arduino.WriteLine("14");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorUpdateMTPSlotNumber);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
@@ -339,13 +339,13 @@ namespace Evaluation_Tool
             {
                 // Command "13" is followed by gain, then offset: three lines in all, with 50 ms
                 // between them.
-                SerialPort_Arduino.WriteLine("13");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCalibrationMTP);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 SerialPort_Arduino.WriteLine(compGain_TS.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(compOffset_TS.ToString());
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
@@ -481,8 +481,8 @@ namespace Evaluation_Tool
             byte stcheck_var = 0;
             try 
             {
-                SerialPort_Arduino.WriteLine("9");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorHardwareSelfTest);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // The board answers command "9" with a single line, and only "1" counts as a pass.
                 // A read or parse failure leaves the value at 0, so the icon turns red rather than
@@ -503,9 +503,9 @@ namespace Evaluation_Tool
             }
             try
             {
-                SerialPort_Arduino.WriteLine("1");
-                Thread.Sleep(50);
-                int manual_counter2 = 0;
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorOutputRead);
+                Thread.Sleep(Constants.TRANSFERT_USB);
+                int byteIndex = 0;
                 // Command "1" returns a six-byte frame. Reading one byte per call and advancing
                 // the index keeps each byte at its position in the frame. The loop blocks until
                 // six bytes arrive or a port read times out.
@@ -513,14 +513,14 @@ namespace Evaluation_Tool
                 do
                 {
                     // fill buffer with full frame
-                    SerialPort_Arduino.Read(uartBufferSC, manual_counter2, 1);
-                    manual_counter2++;
-                } while (manual_counter2 <= (6 - 1));
+                    SerialPort_Arduino.Read(uartBufferSC, byteIndex, 1);
+                    byteIndex++;
+                } while (byteIndex <= (6 - 1));
 
                 // "1" is sent again once the frame is in. Both buffers are then emptied so bytes
                 // left from these exchanges are not read as the answer to the next command.
-                SerialPort_Arduino.WriteLine("1");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorOutputRead);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 SerialPort_Arduino.DiscardInBuffer();
                 SerialPort_Arduino.DiscardOutBuffer();
@@ -583,39 +583,39 @@ namespace Evaluation_Tool
             // the same name. The writer stays open in sw after this method returns.
             path = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportRead.txt";
             sw = File.CreateText(path);
-            String text;
+            String outputColumn;
             if (RunningDevice.OutputComp)
             {
                 if (RunningDevice.Sensor.IsAccelero)
                 {
-                    text = "Acceleration [g]";
+                    outputColumn = "Acceleration [g]";
                 }
                 else
                 {
-                    text = "Angular Rate [°/s]";
+                    outputColumn = "Angular Rate [°/s]";
                 }
             }
             else
             {
                 if (RunningDevice.Sensor.IsAccelero)
                 {
-                    text = "Acceleration [LSB]";
+                    outputColumn = "Acceleration [LSB]";
                 }
                 else
                 {
-                    text = "Angular Rate [LSB]";
+                    outputColumn = "Angular Rate [LSB]";
                 }
             }
 
-            String text2 = "Temperature [LSB]";
+            String temperatureColumn = "Temperature [LSB]";
             if(RunningDevice.TempCal)
             {
-                text2 = "Temperature [°C]";
+                temperatureColumn = "Temperature [°C]";
             }
             // The header has three ';'-separated columns, as the rows have: output quantity,
             // temperature and self-test. Units follow OutputComp and TempCal: physical units when
             // set, raw LSB otherwise.
-            sw.WriteLine(text + ";" + text2 + ";Self-Test");
+            sw.WriteLine(outputColumn + ";" + temperatureColumn + ";Self-Test");
 
             // The three mode flags are exclusive. Here debug is on, and free acquisition and
             // startup time are off.
@@ -641,8 +641,8 @@ namespace Evaluation_Tool
                 try 
                 {
                     // Command "18" returns one line per register, read in register order.
-                    SerialPort_Arduino.WriteLine("18");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadAllSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
 
                     int Counter_OTP_Read = 0;
 
@@ -665,36 +665,36 @@ namespace Evaluation_Tool
             byte stcheck_var = 0;
             try
             {
-                SerialPort_Arduino.WriteLine("9");
-                Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorHardwareSelfTest);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 stcheck_var = Convert.ToByte(SerialPort_Arduino.ReadLine());
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            String supporthw_var = "";
+            String analogSelfTest = "";
             // Only an answer of 1 is reported as "Yes". A failed read or parse also gives "No".
             if(stcheck_var == 1)
             {
-                supporthw_var = "Yes";
+                analogSelfTest = "Yes";
             }
             else
             {
-                supporthw_var = "No";
+                analogSelfTest = "No";
             }
             pgb_OthersSupport.Value = 83;
-            FileStream temp_var = null, temp_var2 = null;
+            FileStream registerFile = null, sensorInfoFile = null;
             try
             {
                 // Both support files are created, or emptied if they already exist, before
                 // anything is written. A rerun for the same UID therefore never keeps text from an
                 // earlier run.
-                string path2 = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportSystemRegister.txt";
+                string registerFilePath = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportSystemRegister.txt";
                 // Create a file to write to.  
-                temp_var = File.Create(path2);
-                string path3 = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportSensorInfo.txt";
-                temp_var2 = File.Create(path3);
+                registerFile = File.Create(registerFilePath);
+                string sensorInfoPath = Application.StartupPath + "\\Support\\" + RunningDevice.Uid + "_SupportSensorInfo.txt";
+                sensorInfoFile = File.Create(sensorInfoPath);
                 string os = string.Empty;
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
                 {
@@ -705,12 +705,12 @@ namespace Evaluation_Tool
                         break;
                     }
                 }
-                String temp_var3;
-                temp_var3 = "Product Reference : " + RunningDevice.Sensor.Name 
+                String sensorInfo;
+                sensorInfo = "Product Reference : " + RunningDevice.Sensor.Name 
                     + "\r\nEVB Version  : " + RunningDevice.Evb.Name 
                     + "\r\nProduct UID : " + RunningDevice.Uid 
                     + "\r\nASIC Version : " + RunningDevice.Sensor.ASIC.Name 
-                    + "\r\nAnalog Self Test : " + supporthw_var
+                    + "\r\nAnalog Self Test : " + analogSelfTest
                     + "\r\nSoftware Version : " + Constants.SOFTWARE_VERS 
                     + "\r\nOS and Environment : " + os + "(" + Environment.OSVersion.ToString() + ")"
                     + "\r\nCulture Info : " + System.Globalization.CultureInfo.CurrentCulture.Name
@@ -718,10 +718,10 @@ namespace Evaluation_Tool
                 // The FileStream handles must be closed before WriteAllText and WriteAllLines
                 // reopen the same paths. An open handle would make those writes fail with a
                 // sharing error.
-                temp_var.Close();
-                temp_var2.Close();
-                File.WriteAllText(path3, temp_var3);
-                File.WriteAllLines(path2, otp_registers);
+                registerFile.Close();
+                sensorInfoFile.Close();
+                File.WriteAllText(sensorInfoPath, sensorInfo);
+                File.WriteAllLines(registerFilePath, otp_registers);
                 pgb_OthersSupport.Value = 100;
                 pgb_OthersSupport.LabelColor = Constants.COLOR_BLUE;
                 llb_OthersSupport.Visible = true;
@@ -731,8 +731,8 @@ namespace Evaluation_Tool
             catch (Exception ex)
             {
                 // Handles left open by an earlier failure are closed here.
-                temp_var?.Close();
-                temp_var2?.Close();
+                registerFile?.Close();
+                sensorInfoFile?.Close();
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // These controls are re-enabled whether or not the file writes succeeded, ending the

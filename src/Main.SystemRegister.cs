@@ -28,10 +28,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("4");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCompensation);
 
                     // Display the new value to the user
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // The seven reads must follow the device's reply order for command 4: SF2, B2,
                     // B1, B0, SF1, SF0, TMID. Each ReadLine blocks until a line arrives or the
                     // port's read timeout expires.
@@ -52,10 +52,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("4");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCompensation);
 
                     // Display the new value to the user
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // Each reply line is parsed as a decimal Int64 before hex formatting, and an
                     // empty or non-numeric line throws. Boxes filled before the failure keep their
                     // new text, and the lines after it stay unread in the receive buffer.
@@ -209,24 +209,24 @@ namespace Evaluation_Tool
                 // Command 3 is followed by the seven values, one per line, in the same order the
                 // read uses. The 50 ms gaps block the UI thread for about 400 ms for the whole
                 // write.
-                SerialPort_Arduino.WriteLine("3");
-                System.Threading.Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCompensation);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(SF2_Temp_Send.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(B2_Temp_Send.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(B1_Temp_Send.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(B0_Temp_Send.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(SF1_Temp_Send.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(SF0_Temp_Send.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(TMID_Temp_Send.ToString());
 
                 // Check alert
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 // Success is reported once the last line is written. No reply from the device is
                 // read to confirm it.
                 FlatErrorAlert("succes", "Coefficients written !");
@@ -326,10 +326,10 @@ namespace Evaluation_Tool
         {
             try
             {
-                SerialPort_Arduino.WriteLine("5");
-                System.Threading.Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorToutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("1");
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // Form params
                 Label_RAWCAL_TempOut_SINA.ForeColor = Constants.COLOR_GREY;
@@ -353,10 +353,10 @@ namespace Evaluation_Tool
         {
             try
             {
-                SerialPort_Arduino.WriteLine("5");
-                System.Threading.Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorToutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("2");
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // Form params
                 Label_RAWCAL_TempOut_SINA.ForeColor = Constants.COLOR_BLUE;
@@ -389,10 +389,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("7");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCalibration);
 
                     // Display the new value to the user
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     TextBox_Gain_SINA.Text = SerialPort_Arduino.ReadLine();
                     TextBox_Offset_SINA.Text = SerialPort_Arduino.ReadLine();
                 }
@@ -405,10 +405,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("7");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCalibration);
 
                     // Display the new value to the user
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     TextBox_Gain_SINA.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
                     TextBox_Offset_SINA.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
                 }
@@ -489,14 +489,14 @@ namespace Evaluation_Tool
             {
                 // The wire order is gain then offset, the same order that command 7 replies in.
                 // Lines are 50 ms apart, and success is reported without reading any reply.
-                SerialPort_Arduino.WriteLine("6");
-                System.Threading.Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCalibration);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(gain.ToString());
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine(offset.ToString());
 
                 // Check alert
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 FlatErrorAlert("succes", "Coefficients written !");
             }
             catch (Exception ee)
@@ -573,10 +573,10 @@ namespace Evaluation_Tool
         {
             try
             {
-                SerialPort_Arduino.WriteLine("2");
-                System.Threading.Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorGoutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("1");
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // Form params
                 Button_RAWCOMP_TempOut_SINA.ForeColor = Constants.COLOR_GREY;
@@ -599,10 +599,10 @@ namespace Evaluation_Tool
         {
             try
             {
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorGoutSel);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 SerialPort_Arduino.WriteLine("2");
-                System.Threading.Thread.Sleep(50);
-                SerialPort_Arduino.WriteLine("2");
-                System.Threading.Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
 
                 // Form params
                 Label_RAWCOMP_TempOut_SINA.ForeColor = Constants.COLOR_BLUE;
@@ -634,10 +634,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("4");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCompensation);
 
                     // Display the new value to the user
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // The reply order is V0, S0, VTEMP0, then NULL and SCALE pairs for A to D.
                     // Boxes assigned before a failure keep their new text.
                     TextBox_V0.Text = SerialPort_Arduino.ReadLine();
@@ -661,10 +661,10 @@ namespace Evaluation_Tool
             {
                 try
                 {
-                    SerialPort_Arduino.WriteLine("4");
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadTempCompensation);
 
                     // Display the new value to the user
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     TextBox_V0.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
                     TextBox_S0.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
                     TextBox_VTEMP0.Text = ToHex(Convert.ToInt64(SerialPort_Arduino.ReadLine()));
@@ -771,13 +771,13 @@ namespace Evaluation_Tool
 
             try
             {
-                SerialPort_Arduino.WriteLine("3");
-                System.Threading.Thread.Sleep(50);
+                SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorWriteTempCompensation);
+                Thread.Sleep(Constants.TRANSFERT_USB);
                 foreach (long value in values)
                 {
                     // if value write is 0, then write -1 instead of 0
                     SerialPort_Arduino.WriteLine((value == 0 ? -1 : value).ToString());
-                    System.Threading.Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                 }
                 FlatErrorAlert("succes", "Coefficients written !");
             }

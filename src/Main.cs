@@ -413,7 +413,7 @@ namespace Evaluation_Tool
         #endregion INT
 
         #region OBJECT
-        Sources_Files.Class.Device RunningDevice;
+        Device RunningDevice;
         #endregion OBJECT
 
         #region FILTER
@@ -452,19 +452,19 @@ namespace Evaluation_Tool
             // These are typed dynamic, so the DrawImage overload is resolved at run time, which
             // relies on Microsoft.CSharp.
             dynamic picHorizon_Back = PictureBox_FI_Horizon_Level.Image;
-            dynamic picHorizon_Ball = PictureBox_FI_Horizon_Mecha.Image;
+            dynamic picHorizon_Mecha = PictureBox_FI_Horizon_Mecha.Image;
             // CreateGraphics paints straight onto the control's surface. The PictureBox's own
             // repaint draws its Image over this.
             gr = PictureBox_FI_Horizon_Level.CreateGraphics();
 
             // Degrees to radians.
-            double angle = AngleDegre / 180f * 3.14159265359;
+            double angle = AngleDegre / 180f * Constants.MATH_PI;
             // Offset that keeps the image centre fixed while the transform turns about the
             // top-left corner. It works out to (W/2)(sin a + cos a - 1) here and (W/2)(cos a - sin
             // a - 1) below. At 0° both are 0. At 90° with W = 200, the image is drawn at (0, -200)
             // in rotated space, and its centre (100, -100) maps back to (100, 100).
-            float posX = Convert.ToSingle(1.41421356237 * Width * Math.Sin(angle / 2.0) * Math.Cos(0.7853981633975 + angle / 2.0));
-            float posY = Convert.ToSingle(-1.41421356237 * Width * Math.Sin(angle / 2.0) * Math.Cos(0.7853981633975 - angle / 2.0));
+            float posX = Convert.ToSingle(Constants.MATH_ROOT2 * Width * Math.Sin(angle / 2.0) * Math.Cos(0.7853981633975 + angle / 2.0));
+            float posY = Convert.ToSingle(-Constants.MATH_ROOT2 * Width * Math.Sin(angle / 2.0) * Math.Cos(0.7853981633975 - angle / 2.0));
 
             // The rotation is set before the background is drawn, so only that layer turns. A
             // positive angle turns clockwise on screen because y grows downward.
@@ -474,7 +474,7 @@ namespace Evaluation_Tool
             // Undoing the rotation before drawing the second image keeps it upright at the origin.
             // Without this step, both layers would turn.
             gr.RotateTransform(-AngleDegre);
-            gr.DrawImage(picHorizon_Ball, 0, 0, Width, Width);
+            gr.DrawImage(picHorizon_Mecha, 0, 0, Width, Width);
 
             gr.Flush();
             gr.Dispose();
@@ -540,10 +540,10 @@ namespace Evaluation_Tool
                 {
                     // Each command is followed by a 50 ms pause. This handler runs on the UI
                     // thread, so the form does not respond during the read.
-                    SerialPort_Arduino.WriteLine("20");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     SerialPort_Arduino.WriteLine("32");
-                    Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // The new generation keeps bits 22 to 27, so after the shift the result is a
                     // 6-bit value from 0 to 63. For example, a reply of 205520896 (0x0C400000)
                     // gives 49. The reply is parsed as decimal text. A read timeout, a closed
@@ -554,16 +554,16 @@ namespace Evaluation_Tool
                 }
                 else
                 {
-                    SerialPort_Arduino.WriteLine("20");
-                    Thread.Sleep(50);
+                    SerialPort_Arduino.WriteLine(Constants.SPICMD_sensorReadSR);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     SerialPort_Arduino.WriteLine("25");
-                    Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     // The older generation holds the same 6-bit field in bits 26 to 31. For
                     // example, a reply of 3288334336 (0xC4000000) also gives 49.
                     Demodphase = (Convert.ToUInt64(SerialPort_Arduino.ReadLine()) & 0xFC000000) >> 26;//--->Demodphase
                 }
                 TextBox_Demodphase.Text = Convert.ToString(Demodphase);
-                Thread.Sleep(50);
+                Thread.Sleep(Constants.TRANSFERT_USB);
             }
             catch (Exception ex)
             {
