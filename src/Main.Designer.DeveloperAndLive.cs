@@ -125,7 +125,7 @@ namespace Evaluation_Tool
             this.TextBox_TMID.MaxLength = 7;
             this.TextBox_TMID.Name = "TextBox_TMID";
             this.TextBox_TMID.Size = new System.Drawing.Size(133, 26);
-            this.TextBox_TMID.TabIndex = N_FIR;
+            this.TextBox_TMID.TabIndex = 25;
             this.TextBox_TMID.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             this.TextBox_SF0.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.TextBox_SF0.Location = new System.Drawing.Point(77, 58);
@@ -179,7 +179,7 @@ namespace Evaluation_Tool
 
             this.GroupBox_SR2.Controls.Add(Panel_SR2_SINA);
             this.GroupBox_SR2.Controls.Add(Panel_SR2_SARA);
-            this.GroupBox_SR2.Location = new System.Drawing.Point(619, N_FIR);
+            this.GroupBox_SR2.Location = new System.Drawing.Point(619, 25);
             this.GroupBox_SR2.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.GroupBox_SR2.Name = "GroupBox_SR2";
             this.GroupBox_SR2.Padding = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -243,7 +243,7 @@ namespace Evaluation_Tool
             this.TextBox_Offset_SINA.MaxLength = 5;
             this.TextBox_Offset_SINA.Name = "TextBox_Offset_SINA";
             this.TextBox_Offset_SINA.Size = new System.Drawing.Size(133, 26);
-            this.TextBox_Offset_SINA.TabIndex = N_FIR;
+            this.TextBox_Offset_SINA.TabIndex = 25;
             this.TextBox_Offset_SINA.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             this.Panel_SR2_SARA.Controls.Add(Button_DECHEX_TempCal);
             this.Panel_SR2_SARA.Controls.Add(GroupBox3);
@@ -315,7 +315,7 @@ namespace Evaluation_Tool
             this.panel_main_6_developper.Location = new System.Drawing.Point(60, 102);
             this.panel_main_6_developper.Name = "panel_main_6_developper";
             this.panel_main_6_developper.Size = new System.Drawing.Size(1220, 550);
-            this.panel_main_6_developper.TabIndex = N_FIR;         
+            this.panel_main_6_developper.TabIndex = 25;         
             this.groupBox_Sense.Controls.Add(this.label_SenseADCGain);
             this.groupBox_Sense.Controls.Add(this.label_SenseADCOffset);
             this.groupBox_Sense.Controls.Add(this.label_SenseC2VGain);
@@ -571,7 +571,7 @@ namespace Evaluation_Tool
             this.Button_WriteDirectory.Location = new System.Drawing.Point(19, 55);
             this.Button_WriteDirectory.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.Button_WriteDirectory.Name = "Button_WriteDirectory";
-            this.Button_WriteDirectory.Size = new System.Drawing.Size(33, N_FIR);
+            this.Button_WriteDirectory.Size = new System.Drawing.Size(33, 25);
             this.Button_WriteDirectory.TabIndex = 36;
             this.Button_WriteDirectory.UseVisualStyleBackColor = true;
             this.Button_WriteDirectory.Click += new System.EventHandler(this.Button_WriteDirectory_Click);
@@ -588,7 +588,7 @@ namespace Evaluation_Tool
             this.GroupBox_Demodphase.Controls.Add(this.Button_PhaseWrite);
             this.GroupBox_Demodphase.Controls.Add(this.TextBox_Demodphase);
             this.GroupBox_Demodphase.Controls.Add(this.Button_PhaseRead);
-            this.GroupBox_Demodphase.Location = new System.Drawing.Point(6, N_FIR);
+            this.GroupBox_Demodphase.Location = new System.Drawing.Point(6, 25);
             this.GroupBox_Demodphase.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.GroupBox_Demodphase.Name = "GroupBox_Demodphase";
             this.GroupBox_Demodphase.Padding = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -626,7 +626,7 @@ namespace Evaluation_Tool
             this.groupBox_Drive.Controls.Add(this.label_DriveADCOffset);
             this.groupBox_Drive.Controls.Add(this.label_DriveC2VGain);
             this.groupBox_Drive.Controls.Add(this.button_ReadDrive);
-            this.groupBox_Drive.Location = new System.Drawing.Point(554, N_FIR);
+            this.groupBox_Drive.Location = new System.Drawing.Point(554, 25);
             this.groupBox_Drive.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.groupBox_Drive.Name = "groupBox_Drive";
             this.groupBox_Drive.Padding = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -699,7 +699,7 @@ namespace Evaluation_Tool
             this.GroupBox_Memory.Controls.Add(this.TextBox_MemoryAddress);
             this.GroupBox_Memory.Controls.Add(this.RadioButton_OTP);
             this.GroupBox_Memory.Controls.Add(this.RadioButton_SR);
-            this.GroupBox_Memory.Location = new System.Drawing.Point(203, N_FIR);
+            this.GroupBox_Memory.Location = new System.Drawing.Point(203, 25);
             this.GroupBox_Memory.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.GroupBox_Memory.Name = "GroupBox_Memory";
             this.GroupBox_Memory.Padding = new System.Windows.Forms.Padding(3, 4, 3, 4);

@@ -78,7 +78,7 @@ namespace Evaluation_Tool
             this.gb_Reading1.Controls.Add(this.lbl_ProgressReading);
             this.gb_Reading1.Controls.Add(this.btn_ReadingOutput);
             this.gb_Reading1.Controls.Add(this.Label2);
-            this.gb_Reading1.Location = new System.Drawing.Point(6, N_FIR);
+            this.gb_Reading1.Location = new System.Drawing.Point(6, 25);
             this.gb_Reading1.Margin = new Padding(3, 4, 3, 4);
             this.gb_Reading1.Name = "gb_Reading1";
             this.gb_Reading1.Padding = new Padding(3, 4, 3, 4);
@@ -121,7 +121,7 @@ namespace Evaluation_Tool
             this.lbl_ProgressReading.Location = new System.Drawing.Point(24, 213);
             this.lbl_ProgressReading.Name = "lbl_ProgressReading";
             this.lbl_ProgressReading.Size = new Size(323, 24);
-            this.lbl_ProgressReading.TabIndex = N_FIR;
+            this.lbl_ProgressReading.TabIndex = 25;
             this.lbl_ProgressReading.Text = "0%";
             this.lbl_ProgressReading.TextAlign = ContentAlignment.MiddleCenter;
             this.lbl_ProgressReading.Visible = false;
@@ -353,7 +353,7 @@ namespace Evaluation_Tool
             this.GroupBox_ST.Controls.Add(this.PictureBox_ST_Logic);
             this.GroupBox_ST.Controls.Add(this.PictureBox_ST_Analog);
             this.GroupBox_ST.Controls.Add(this.Label20);
-            this.GroupBox_ST.Location = new System.Drawing.Point(6, N_FIR);
+            this.GroupBox_ST.Location = new System.Drawing.Point(6, 25);
             this.GroupBox_ST.Margin = new Padding(3, 4, 3, 4);
             this.GroupBox_ST.Name = "GroupBox_ST";
             this.GroupBox_ST.Padding = new Padding(3, 4, 3, 4);
@@ -387,7 +387,7 @@ namespace Evaluation_Tool
             this.GroupBox_Support.Controls.Add(this.Label1);
             this.GroupBox_Support.Controls.Add(this.tb_OthersSupport);
             this.GroupBox_Support.Controls.Add(this.Button_CheckTest);
-            this.GroupBox_Support.Location = new System.Drawing.Point(805, N_FIR);
+            this.GroupBox_Support.Location = new System.Drawing.Point(805, 25);
             this.GroupBox_Support.Margin = new Padding(3, 4, 3, 4);
             this.GroupBox_Support.Name = "GroupBox_Support";
             this.GroupBox_Support.Padding = new Padding(3, 4, 3, 4);
@@ -480,7 +480,7 @@ namespace Evaluation_Tool
             this.label82.Location = new System.Drawing.Point(278, 85);
             this.label82.Name = "label82";
             this.label82.Size = new Size(32, 19);
-            this.label82.TabIndex = N_FIR;
+            this.label82.TabIndex = 25;
             this.label82.Text = "ON";
             this.label83.AutoSize = true;
             this.label83.Location = new System.Drawing.Point(126, 55);
@@ -531,7 +531,7 @@ namespace Evaluation_Tool
             this.label79.Location = new System.Drawing.Point(266, 81);
             this.label79.Name = "label79";
             this.label79.Size = new Size(32, 19);
-            this.label79.TabIndex = N_FIR;
+            this.label79.TabIndex = 25;
             this.label79.Text = "ON";
             this.label78.AutoSize = true;
             this.label78.Location = new System.Drawing.Point(153, 51);
@@ -640,7 +640,7 @@ namespace Evaluation_Tool
             this.panel_main_3_MTP.TabIndex = 22;
             this.GroupBox_MTP4.Controls.Add(this.Panel_MTP_Cal_SARA);
             this.GroupBox_MTP4.Controls.Add(this.Panel_MTP_Cal_SINA);
-            this.GroupBox_MTP4.Location = new System.Drawing.Point(795, N_FIR);
+            this.GroupBox_MTP4.Location = new System.Drawing.Point(795, 25);
             this.GroupBox_MTP4.Margin = new Padding(3, 4, 3, 4);
             this.GroupBox_MTP4.Name = "GroupBox_MTP4";
             this.GroupBox_MTP4.Padding = new Padding(3, 4, 3, 4);
@@ -736,7 +736,7 @@ namespace Evaluation_Tool
             this.TextBox_MTP_Offset_SINA.TextAlign = HorizontalAlignment.Center;
             this.GroupBox_MTP1.Controls.Add(this.Panel_MTP_Misc_SARA);
             this.GroupBox_MTP1.Controls.Add(this.Panel_MTP_Misc_SINA);
-            this.GroupBox_MTP1.Location = new System.Drawing.Point(6, N_FIR);
+            this.GroupBox_MTP1.Location = new System.Drawing.Point(6, 25);
             this.GroupBox_MTP1.Margin = new Padding(3, 4, 3, 4);
             this.GroupBox_MTP1.Name = "GroupBox_MTP1";
             this.GroupBox_MTP1.Padding = new Padding(3, 4, 3, 4);
@@ -777,7 +777,7 @@ namespace Evaluation_Tool
             this.GroupBox_MTP3.Controls.Add(this.Panel_MTP_Comp_SARA);
             this.GroupBox_MTP3.Controls.Add(this.Panel_MTP_Comp_SINA);
             this.GroupBox_MTP3.Enabled = false;
-            this.GroupBox_MTP3.Location = new System.Drawing.Point(363, N_FIR);
+            this.GroupBox_MTP3.Location = new System.Drawing.Point(363, 25);
             this.GroupBox_MTP3.Margin = new Padding(3, 4, 3, 4);
             this.GroupBox_MTP3.Name = "GroupBox_MTP3";
             this.GroupBox_MTP3.Padding = new Padding(3, 4, 3, 4);

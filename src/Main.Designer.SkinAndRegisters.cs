@@ -131,7 +131,7 @@ namespace Evaluation_Tool
             this.label_b62.Location = new System.Drawing.Point(100, 115);
             this.label_b62.Name = "label_b62";
             this.label_b62.Size = new System.Drawing.Size(18, 19);
-            this.label_b62.TabIndex = N_FIR;
+            this.label_b62.TabIndex = 25;
             this.label_b62.Text = "0";
             this.ToolTip1.SetToolTip(this.label_b62, "Sensor Output");
             this.label_b61.AutoSize = true;
@@ -284,7 +284,7 @@ namespace Evaluation_Tool
             this.btn_ReadingDirectory.Location = new System.Drawing.Point(313, 101);
             this.btn_ReadingDirectory.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.btn_ReadingDirectory.Name = "btn_ReadingDirectory";
-            this.btn_ReadingDirectory.Size = new System.Drawing.Size(33, N_FIR);
+            this.btn_ReadingDirectory.Size = new System.Drawing.Size(33, 25);
             this.btn_ReadingDirectory.TabIndex = 9;
             this.ToolTip1.SetToolTip(this.btn_ReadingDirectory, "Choose a directory where to save the acquisition");
             this.btn_ReadingDirectory.UseVisualStyleBackColor = true;
@@ -712,7 +712,7 @@ namespace Evaluation_Tool
             this.panel_main_2_SR.TabIndex = 21;
             this.GroupBox_SR1.Controls.Add(this.Panel_SR1_SINA);
             this.GroupBox_SR1.Controls.Add(this.Panel_SR1_SARA);
-            this.GroupBox_SR1.Location = new System.Drawing.Point(6, N_FIR);
+            this.GroupBox_SR1.Location = new System.Drawing.Point(6, 25);
             this.GroupBox_SR1.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.GroupBox_SR1.Name = "GroupBox_SR1";
             this.GroupBox_SR1.Padding = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -769,7 +769,7 @@ namespace Evaluation_Tool
             this.Label52.Location = new System.Drawing.Point(75, 229);
             this.Label52.Name = "Label52";
             this.Label52.Size = new System.Drawing.Size(39, 19);
-            this.Label52.TabIndex = N_FIR;
+            this.Label52.TabIndex = 25;
             this.Label52.Text = "B4 :";
             this.TextBox_BNULL.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.TextBox_BNULL.Location = new System.Drawing.Point(79, 143);

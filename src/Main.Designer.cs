@@ -534,7 +534,7 @@ namespace Evaluation_Tool
             // 
             Button_RAWCOMP_TempOut_SINA.FlatStyle = FlatStyle.Flat;
             Button_RAWCOMP_TempOut_SINA.ForeColor = System.Drawing.Color.FromArgb(0, 70, 173);
-            Button_RAWCOMP_TempOut_SINA.Location = new System.Drawing.Point(173, N_FIR);
+            Button_RAWCOMP_TempOut_SINA.Location = new System.Drawing.Point(173, 25);
             Button_RAWCOMP_TempOut_SINA.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             Button_RAWCOMP_TempOut_SINA.Name = "Button_RAWCOMP_TempOut_SINA";
             Button_RAWCOMP_TempOut_SINA.Size = new System.Drawing.Size(115, 32);
@@ -587,7 +587,7 @@ namespace Evaluation_Tool
             // 
             Button_RAWCOMP_TempOut.FlatStyle = FlatStyle.Flat;
             Button_RAWCOMP_TempOut.ForeColor = System.Drawing.Color.FromArgb(0, 70, 173);
-            Button_RAWCOMP_TempOut.Location = new System.Drawing.Point(173, N_FIR);
+            Button_RAWCOMP_TempOut.Location = new System.Drawing.Point(173, 25);
             Button_RAWCOMP_TempOut.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             Button_RAWCOMP_TempOut.Name = "Button_RAWCOMP_TempOut";
             Button_RAWCOMP_TempOut.Size = new System.Drawing.Size(115, 32);
@@ -640,7 +640,7 @@ namespace Evaluation_Tool
             // 
             Button_RAWCAL_TempOut_SINA.FlatStyle = FlatStyle.Flat;
             Button_RAWCAL_TempOut_SINA.ForeColor = System.Drawing.Color.FromArgb(128, 130, 132);
-            Button_RAWCAL_TempOut_SINA.Location = new System.Drawing.Point(177, N_FIR);
+            Button_RAWCAL_TempOut_SINA.Location = new System.Drawing.Point(177, 25);
             Button_RAWCAL_TempOut_SINA.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             Button_RAWCAL_TempOut_SINA.Name = "Button_RAWCAL_TempOut_SINA";
             Button_RAWCAL_TempOut_SINA.Size = new System.Drawing.Size(115, 32);
@@ -683,7 +683,7 @@ namespace Evaluation_Tool
             Button_DECHEX_TempCal.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             Button_DECHEX_TempCal.Name = "Button_DECHEX_TempCal";
             Button_DECHEX_TempCal.Size = new System.Drawing.Size(45, 32);
-            Button_DECHEX_TempCal.TabIndex = N_FIR;
+            Button_DECHEX_TempCal.TabIndex = 25;
             Button_DECHEX_TempCal.Text = "HEX";
             ToolTip1.SetToolTip(Button_DECHEX_TempCal, "Click convert decimal value to hexadecimal (or the opposite)");
             Button_DECHEX_TempCal.UseVisualStyleBackColor = true;
@@ -693,7 +693,7 @@ namespace Evaluation_Tool
             // 
             Button_RAWCAL_TempOut.FlatStyle = FlatStyle.Flat;
             Button_RAWCAL_TempOut.ForeColor = System.Drawing.Color.FromArgb(128, 130, 132);
-            Button_RAWCAL_TempOut.Location = new System.Drawing.Point(177, N_FIR);
+            Button_RAWCAL_TempOut.Location = new System.Drawing.Point(177, 25);
             Button_RAWCAL_TempOut.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             Button_RAWCAL_TempOut.Name = "Button_RAWCAL_TempOut";
             Button_RAWCAL_TempOut.Size = new System.Drawing.Size(115, 32);
