@@ -375,8 +375,8 @@ namespace Evaluation_Tool
                     //by the catch below.
                     RetryingConnection = true;
                     PowerAction();
-                    Thread.Sleep(50);
-                    Thread.Sleep(50);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
+                    Thread.Sleep(Constants.TRANSFERT_USB);
                     if (!Power) PowerAction();
                     RetryingConnection = false;
                 }
