@@ -69,8 +69,8 @@ namespace Evaluation_Tool.Tests
             {
                 Toggle(s, "ftb_Autocalibration");
                 s.Click("main_button5");
-                // 0.05 g gives asin(0.05) = 2.87°.
-                Ui.Until(() => Angle(s) > 0, 10, "the angle");
+                // 0.05 g gives asin(0.05) = 2.87°, once the filter has settled.
+                Ui.Until(() => Angle(s) >= 2.85, 10, "the angle");
                 Ui.Run(() =>
                 {
                     Assert.Equal("Roll", s.Get<GroupBox>("gb_LiveObject").Text);
